@@ -1,0 +1,1419 @@
+using System;
+using usb_phx;
+
+internal partial class Module1
+{
+	
+	/// <summary>
+	/// Returns false only while the DllMain reason is 0 or 1 and no vcclrit reason has been
+	/// recorded. uint.MaxValue in either field means no reason has been set.
+	/// </summary>
+	internal static bool IsSafeForManagedCode()
+	{
+		return (Module1.__native_dllmain_reason == uint.MaxValue || (Module1.__native_vcclrit_reason != uint.MaxValue || (Module1.__native_dllmain_reason != 1u && Module1.__native_dllmain_reason != 0u)));
+	}
+	
+	/// <summary>
+	/// Has no effect beyond the KeepAlive call and always returns 0.
+	/// </summary>
+	internal unsafe static int DoNothing(void* cookie)
+	{
+		GC.KeepAlive(2147483647);
+		return 0;
+	}
+	
+	/// <summary>
+	/// Pending means asd holds but gm is not set, or ase holds, go is not set and native startup is
+	/// still uninitialized.
+	/// </summary>
+	internal static bool IsInitializationPending()
+	{
+		return (Module1.asd() && !Module1.gm) || (Module1.ase() && !Module1.go && Module1.__native_startup_state == __enative_startup_state.__uninitialized);
+	}
+	
+	/// <summary>
+	/// While ge is 0, OnDomainUnload does nothing.
+	/// </summary>
+	internal static void ResetInitialized()
+	{
+		Module1.ge = 0;
+	}
+	
+	/// <summary>
+	/// Clearing fu lets the OnDomainUnload exit path run again.
+	/// </summary>
+	internal static void ResetExitStarted()
+	{
+		Module1.fu = 0;
+	}
+	
+	internal static void ResetLoaded()
+	{
+		Module1.fz = false;
+	}
+	
+	internal static void ResetFirstState()
+	{
+		Module1.gh = c.Progress.State.Unknown;
+	}
+	
+	internal static void ResetSecondState()
+	{
+		Module1.gc = c.Progress.State.Unknown;
+	}
+	
+	internal static void ResetThirdState()
+	{
+		Module1.gk = c.Progress.State.Unknown;
+	}
+	
+	internal static void ResetFourthState()
+	{
+		Module1.fx = c.Progress.State.Unknown;
+	}
+	
+	
+	/// <summary>
+	/// The message is stored before asg runs, so a failure in asg is reported with this stage's
+	/// text.
+	/// </summary>
+	internal unsafe static void InitializeDefaultDomain(c.LanguageSupport* cliMain)
+	{
+		HandleBlock* @object = (HandleBlock*)cliMain;
+		string message = "The C++ module failed to load while attempting to initialize the default appdomain.\n";
+		Module1.SetHandleMessage(@object, message);
+		Module1.asg();
+	}
+	
+	/// <summary>
+	/// Registers OnDomainUnload, with the message set first so a failure names this stage.
+	/// </summary>
+	internal unsafe static void RegisterUnloadEvents(c.LanguageSupport* cliMain)
+	{
+		HandleBlock* @object = (HandleBlock*)cliMain;
+		string message = "The C++ module failed to load during registration for the unload events.\n";
+		Module1.SetHandleMessage(@object, message);
+		Module1.blh(new System.EventHandler(Module1.OnDomainUnload));
+	}
+	
+	internal static void InvokeAppExitCallback()
+	{
+		Module1._app_exit_callback();
+	}
+	
+	/// <summary>
+	/// The order matters. The exit callback runs first, then _cexit runs only if gs is set. After
+	/// that the startup state is reset and gs is cleared, so _cexit runs at most once and
+	/// IsInitializationPending can report pending again. Always returns 0.
+	/// </summary>
+	internal unsafe static int OnProcessExitCleanup(void* cookie)
+	{
+		Module1._exit_callback();
+		Module1.gm = false;
+		if (Module1.gs)
+		{
+			Module1._cexit();
+			Module1.__native_startup_state = __enative_startup_state.__uninitialized;
+			Module1.gs = false;
+		}
+		Module1.go = false;
+		return 0;
+	}
+	
+	[System.Runtime.ConstrainedExecution.PrePrepareMethod]
+	[System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
+	internal static void OnDomainUnload(object source, EventArgs arguments)
+	{
+		if (Module1.ge != 0)
+		{
+			bool flag = System.Threading.Interlocked.Exchange(ref Module1.fu, 1) == 0;
+			if (flag)
+			{
+				// The decrement happens before the app exit callback so that only the caller that
+				// takes gp to zero runs asx. The callback itself runs in every case.
+				bool flag2 = System.Threading.Interlocked.Decrement(ref Module1.gp) == 0;
+				Module1._app_exit_callback();
+				if (flag2)
+				{
+					Module1.asx();
+				}
+			}
+		}
+	}
+	
+	[System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
+	internal unsafe static void CleanupAfterFailure(c.LanguageSupport* cliMain, Exception innerException)
+	{
+		try
+		{
+			bool flag = System.Threading.Interlocked.Decrement(ref Module1.gp) == 0;
+			Module1.InvokeAppExitCallback();
+			bool flag2 = flag;
+			if (flag2)
+			{
+				Module1.asx();
+			}
+		}
+		catch (Exception ex)
+		{
+			Module1.blg(innerException, ex);
+		}
+		catch
+		{
+			Module1.blg(innerException, null);
+		}
+	}
+	
+	/// <summary>
+	/// The counter increment sits in the finally of an empty try inside a constrained region. This
+	/// keeps the increment and the flag together, so the catch blocks undo the count only when it
+	/// was really taken.
+	/// </summary>
+	[System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
+	internal unsafe static void InitializeModule(c.LanguageSupport* cliMain)
+	{
+		// This stays false until gp has been incremented, so a failure before that point must not
+		// call CleanupAfterFailure.
+		bool flag = false;
+		System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
+		try
+		{
+			HandleBlock* @object = (HandleBlock*)cliMain;
+			// GetHandleMessage reports whichever text was stored last. A later stage that stores
+			// its own message changes what ble receives on failure.
+			string message = "The C++ module failed to load.\n";
+			Module1.SetHandleMessage(@object, message);
+			System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
+			try
+			{
+			}
+			finally
+			{
+				System.Threading.Interlocked.Increment(ref Module1.gp);
+				flag = true;
+			}
+			Module1.asu(cliMain);
+		}
+		catch (Exception ex)
+		{
+			bool flag2 = flag;
+			if (flag2)
+			{
+				Module1.CleanupAfterFailure(cliMain, ex);
+			}
+			Module1.ble(Module1.GetHandleMessage((HandleBlock*)cliMain), ex);
+		}
+		catch
+		{
+			bool flag3 = flag;
+			if (flag3)
+			{
+				Module1.CleanupAfterFailure(cliMain, null);
+			}
+			Module1.ble(Module1.GetHandleMessage((HandleBlock*)cliMain), null);
+		}
+	}
+	
+	
+	internal unsafe static c.LanguageSupport* ConstructLanguageSupport(c.LanguageSupport* pthis)
+	{
+		Module1.AllocHandle((HandleBlock*)pthis);
+		return pthis;
+	}
+	
+	
+	internal unsafe static void DestroyLanguageSupport(c.LanguageSupport* pthis)
+	{
+		Module1.FreeHandle((HandleBlock*)pthis);
+	}
+	
+	
+	/// <summary>
+	/// The handle is stored as a 32-bit value in the first four bytes of the block, matching the
+	/// 4-byte pointer layout used throughout this file.
+	/// </summary>
+	internal unsafe static HandleBlock* AllocHandle(HandleBlock* pthis)
+	{
+		System.IntPtr value = (System.IntPtr)System.Runtime.InteropServices.GCHandle.Alloc(null);
+		*(int*)pthis = value.ToInt32();
+		return pthis;
+	}
+	
+	
+	internal unsafe static void FreeHandle(HandleBlock* pthis)
+	{
+		System.IntPtr value = new System.IntPtr(*(int*)pthis);
+		System.Runtime.InteropServices.GCHandle gchandle = (System.Runtime.InteropServices.GCHandle)value;
+		// The slot is zeroed after Free so it no longer holds the released handle value.
+		gchandle.Free();
+		*(int*)pthis = 0;
+	}
+	
+	
+	internal unsafe static HandleBlock* SetHandleMessage(HandleBlock* pthis, string message)
+	{
+		System.IntPtr value = new System.IntPtr(*(int*)pthis);
+		System.Runtime.InteropServices.GCHandle gchandle = (System.Runtime.InteropServices.GCHandle)value;
+		gchandle.Target = message;
+		return pthis;
+	}
+	
+	
+	/// <summary>
+	/// Returns null until SetHandleMessage has stored a text.
+	/// </summary>
+	internal unsafe static string GetHandleMessage(HandleBlock* pthis)
+	{
+		System.IntPtr value = new System.IntPtr(*(int*)pthis);
+		System.Runtime.InteropServices.GCHandle gchandle = (System.Runtime.InteropServices.GCHandle)value;
+		return (string)gchandle.Target;
+	}
+	
+	
+	internal unsafe static sbyte* GetErrorMessage(std.logic_error* pthis)
+	{
+		return Module1.bll((Storage*)((byte*)pthis + 12));
+	}
+	
+	
+	internal unsafe static System.ValueType GetLockHandle()
+	{
+		bool flag = Module1.hs != null;
+		System.ValueType result;
+		if (flag)
+		{
+			System.IntPtr value = new System.IntPtr(Module1.hs);
+			result = (System.ValueType)System.Runtime.InteropServices.GCHandle.FromIntPtr(value);
+		}
+		else
+		{
+			result = null;
+		}
+		return result;
+	}
+	
+	
+	
+	internal static bool IsLockCreated()
+	{
+		return Module1.atr() != null;
+	}
+	
+	
+	/// <summary>
+	/// The first reference creates the lock and sets ht to 0 before the increment, so the count
+	/// starts at 1.
+	/// </summary>
+	internal unsafe static void AddLockReference()
+	{
+		if (!Module1.IsLockCreated())
+		{
+			object lockObject = new object();
+			Module1.hs = null;
+			Module1.atq(lockObject);
+			Module1.ht = 0;
+		}
+		Module1.ht = Module1.ht + 1;
+	}
+	
+	
+	/// <summary>
+	/// Returns false and takes no lock when none has been created, so the caller must pass the
+	/// result on to decide whether ExitLock applies.
+	/// </summary>
+	internal static bool EnterLock()
+	{
+		bool flag = false;
+		bool flag2 = Module1.IsLockCreated();
+		if (flag2)
+		{
+			System.Threading.Monitor.Enter(Module1.atr());
+			flag = true;
+		}
+		return flag;
+	}
+	
+	
+	internal static bool ExitLock()
+	{
+		bool flag = false;
+		bool flag2 = Module1.IsLockCreated();
+		if (flag2)
+		{
+			System.Threading.Monitor.Exit(Module1.atr());
+			flag = true;
+		}
+		return flag;
+	}
+	
+	
+	internal static bool EnsureLock()
+	{
+		Module1.AddLockReference();
+		return Module1.IsLockCreated();
+	}
+	
+	
+	/// <summary>
+	/// ats runs when the count returns to zero. Each call must match an earlier AddLockReference.
+	/// </summary>
+	internal static void ReleaseLockReference()
+	{
+		Module1.ht = Module1.ht - 1;
+		bool flag = Module1.ht == 0;
+		if (flag)
+		{
+			Module1.ats();
+		}
+	}
+	
+	
+	/// <summary>
+	/// 128 bytes hold 32 slots of 4-byte function pointers. An equal begin and end mean the list is
+	/// empty. Returns 0 when the lock cannot be ensured.
+	/// </summary>
+	internal unsafe static int _initatexit_m()
+	{
+		bool @bool = true;
+		int result = 0;
+		bool flag = Module1.EnsureLock() == @bool;
+		if (flag)
+		{
+			System.IntPtr intPtr = System.Runtime.InteropServices.Marshal.AllocHGlobal(128);
+			Module1.hq = (delegate*<void>*)_encode_pointer(intPtr.ToPointer());
+			Module1.hr = Module1.hq;
+			Module1.hp = 32u;
+			result = 1;
+		}
+		return result;
+	}
+	
+	
+	/// <summary>
+	/// Unlike _initatexit_m, this returns 1 even when the lock cannot be ensured.
+	/// </summary>
+	internal unsafe static int _initatexit_app_domain()
+	{
+		bool flag = true;
+		bool flag2 = Module1.EnsureLock() == flag;
+		if (flag2)
+		{
+			System.IntPtr intPtr = System.Runtime.InteropServices.Marshal.AllocHGlobal(128);
+			Module1.__onexitbegin_app_domain = (delegate*<void>*)_encode_pointer(intPtr.ToPointer());
+			Module1.__onexitend_app_domain = Module1.__onexitbegin_app_domain;
+			Module1.__exit_list_size_app_domain = 32u;
+		}
+		return 1;
+	}
+	
+	
+	internal static ModuleHandle GetThisModuleHandle()
+	{
+		return typeof(c.ThisModule).Module.ModuleHandle;
+	}
+	
+	
+	/// <summary>
+	/// The argument carries a metadata token and not a callable address. It is resolved against
+	/// this module only.
+	/// </summary>
+	internal unsafe static delegate*<void*> ResolveMethodPointer(delegate*<void*> methodToken)
+	{
+		ModuleHandle moduleHandle = Module1.GetThisModuleHandle();
+		RuntimeMethodHandle runtimeMethodHandle = moduleHandle.ResolveMethodHandle((int)(void*)methodToken);
+		IntPtr functionPointer = runtimeMethodHandle.GetFunctionPointer();
+		return (delegate*<void*>)functionPointer.ToPointer();
+	}
+	
+	
+	/// <summary>
+	/// The wx string header sits 12 bytes before the character data, with the reference count in
+	/// its first word. A count of -1 is never decremented or freed. The post-decrement frees the
+	/// block only when the previous count was 1.
+	/// </summary>
+	internal unsafe static void ReleaseStringData(wxString* pthis)
+	{
+		wxStringData* ptr = (wxStringData*)(*(int*)pthis - 12);
+		bool flag = *(int*)ptr != -1;
+		if (flag)
+		{
+			int num = (*(int*)ptr)--;
+			bool flag2 = num == 1;
+			if (flag2)
+			{
+				Module1.free(ptr);
+			}
+		}
+	}
+	
+	
+	internal unsafe static wxString* AssignString(wxString* pthis, wxString* rhs)
+	{
+		Module1.bzw((wxStringBase*)pthis, (wxStringBase*)rhs);
+		return pthis;
+	}
+	
+	
+	internal unsafe static void DestroyObjectListNode(wxObjectListNode* pthis)
+	{
+		Module1.buq((wxNodeBase*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyStringListNode(wxStringListNode* pthis)
+	{
+		Module1.buq((wxNodeBase*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyStringList(wxStringList* pthis)
+	{
+		Module1.bwy((wxListBase*)pthis);
+	}
+	
+	
+	/// <summary>
+	/// Width is stored at offset 0 and height at offset 4.
+	/// </summary>
+	internal unsafe static wxSize* InitSize(wxSize* pthis, int xx, int yy)
+	{
+		*(int*)pthis = xx;
+		*(int*)((byte*)pthis + 4) = yy;
+		return pthis;
+	}
+	
+	
+	internal unsafe static void DestroyImageHandlerListNode(wxwxGDIImageHandlerListNode* pthis)
+	{
+		Module1.buq((wxNodeBase*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyImageHandlerList(wxGDIImageHandlerList* pthis)
+	{
+		Module1.bwy((wxListBase*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyNotifyEvent(wxNotifyEvent* pthis)
+	{
+		Module1.auz((wxCommandEvent*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyScrollEvent(wxScrollEvent* pthis)
+	{
+		Module1.auz((wxCommandEvent*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyChildFocusEvent(wxChildFocusEvent* pthis)
+	{
+		Module1.auz((wxCommandEvent*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyWindowCreateEvent(wxWindowCreateEvent* pthis)
+	{
+		Module1.auz((wxCommandEvent*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyWindowDestroyEvent(wxWindowDestroyEvent* pthis)
+	{
+		Module1.auz((wxCommandEvent*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyClipboardTextEvent(wxClipboardTextEvent* pthis)
+	{
+		Module1.auz((wxCommandEvent*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyContextMenuEvent(wxContextMenuEvent* pthis)
+	{
+		Module1.auz((wxCommandEvent*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyModuleListNode(wxwxModuleListNode* pthis)
+	{
+		Module1.buq((wxNodeBase*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyModuleList(wxModuleList* pthis)
+	{
+		Module1.bwy((wxListBase*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyWindowListNode(wxWindowListNode* pthis)
+	{
+		Module1.buq((wxNodeBase*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyWindowList(wxWindowList* pthis)
+	{
+		Module1.bwy((wxListBase*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyTopLevelWindow(wxTopLevelWindow* pthis)
+	{
+		Module1.bxj((wxTopLevelWindowMSW*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyButtonBase(wxButtonBase* pthis)
+	{
+		Module1.byi((wxControl*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyMenuListNode(wxwxMenuListNode* pthis)
+	{
+		Module1.buq((wxNodeBase*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyMenuList(wxMenuList* pthis)
+	{
+		Module1.bwy((wxListBase*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyMenuItemListNode(wxwxMenuItemListNode* pthis)
+	{
+		Module1.buq((wxNodeBase*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyMenuItemList(wxMenuItemList* pthis)
+	{
+		Module1.bwy((wxListBase*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyMenuInfoListNode(wxwxMenuInfoListNode* pthis)
+	{
+		Module1.buq((wxNodeBase*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyMenuInfoList(wxMenuInfoList* pthis)
+	{
+		Module1.bwy((wxListBase*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyStaticTextBase(wxStaticTextBase* pthis)
+	{
+		Module1.byi((wxControl*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyStaticText(wxStaticText* pthis)
+	{
+		Module1.byi((wxControl*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyToolBarToolsListNode(wxwxToolBarToolsListNode* pthis)
+	{
+		Module1.buq((wxNodeBase*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyToolBarToolsList(wxToolBarToolsList* pthis)
+	{
+		Module1.bwy((wxListBase*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroySizerItemListNode(wxwxSizerItemListNode* pthis)
+	{
+		Module1.buq((wxNodeBase*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroySizerItemList(wxSizerItemList* pthis)
+	{
+		Module1.bwy((wxListBase*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyIntArray(wxArrayInt* pthis)
+	{
+		Module1.bww((wxBaseArrayInt*)pthis);
+	}
+	
+	
+	/// <summary>
+	/// -1 as the last id limits the binding to the single id given.
+	/// </summary>
+	internal unsafe static void Connect(wxEvtHandler* pthis, int winid, int eventType, EventCallback func, wxObject* userData, wxEvtHandler* eventSink)
+	{
+		wxEvtHandler* pthis2 = pthis;
+		EventCallback func2 = func;
+		wxObject* userData2 = userData;
+		wxEvtHandler* eventSink2 = eventSink;
+		Module1.bao(pthis2, winid, -1, eventType, func2, userData2, eventSink2);
+	}
+	
+	
+	/// <summary>
+	/// -1 for both ids binds the handler to events from any id.
+	/// </summary>
+	internal unsafe static void Connect(wxEvtHandler* pthis, int eventType, EventCallback func, wxObject* userData, wxEvtHandler* eventSink)
+	{
+		wxEvtHandler* pthis2 = pthis;
+		EventCallback func2 = func;
+		wxObject* userData2 = userData;
+		wxEvtHandler* eventSink2 = eventSink;
+		Module1.bao(pthis2, -1, -1, eventType, func2, userData2, eventSink2);
+	}
+	
+	
+	internal unsafe static void SetFlexibleDirection(wxFlexGridSizer* pthis, int direction)
+	{
+		*(int*)((byte*)pthis + 164) = direction;
+	}
+	
+	
+	internal unsafe static void SetNonFlexibleGrowMode(wxFlexGridSizer* pthis, wxFlexSizerGrowMode mode)
+	{
+		*(int*)((byte*)pthis + 168) = (int)mode;
+	}
+	
+	
+	internal unsafe static void DestroyStaticLineBase(wxStaticLineBase* pthis)
+	{
+		Module1.byi((wxControl*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyStaticLine(wxStaticLine* pthis)
+	{
+		Module1.byi((wxControl*)pthis);
+	}
+	
+	
+	internal unsafe static int GetMenuItemId(wxMenuItemBase* pthis)
+	{
+		return *(int*)((byte*)pthis + 8);
+	}
+	
+	
+	internal unsafe static void DestroyAcceleratorArray(wxAcceleratorArray* pthis)
+	{
+		Module1.bot((wxBaseArrayPtrVoid*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyCheckBoxBase(wxCheckBoxBase* pthis)
+	{
+		Module1.byi((wxControl*)pthis);
+	}
+	
+	
+	internal unsafe static void DestroyCheckBox(wxCheckBox* pthis)
+	{
+		Module1.byi((wxControl*)pthis);
+	}
+	
+	
+	internal unsafe static void OnBaseClose(MainFrameBase* pthis, wxCloseEvent* @event)
+	{
+		*(sbyte*)((byte*)@event + 32) = 1;
+	}
+	
+	
+	internal unsafe static void OnBaseCommand1(MainFrameBase* pthis, wxCommandEvent* @event)
+	{
+		*(sbyte*)((byte*)@event + 32) = 1;
+	}
+	
+	
+	internal unsafe static void OnBaseCommand2(MainFrameBase* pthis, wxCommandEvent* @event)
+	{
+		*(sbyte*)((byte*)@event + 32) = 1;
+	}
+	
+	
+	internal unsafe static void OnBaseCommand3(MainFrameBase* pthis, wxCommandEvent* @event)
+	{
+		*(sbyte*)((byte*)@event + 32) = 1;
+	}
+	
+	
+	internal unsafe static void OnBaseCommand4(MainFrameBase* pthis, wxCommandEvent* @event)
+	{
+		*(sbyte*)((byte*)@event + 32) = 1;
+	}
+	
+	
+	internal unsafe static void OnBaseCommand5(MainFrameBase* pthis, wxCommandEvent* @event)
+	{
+		*(sbyte*)((byte*)@event + 32) = 1;
+	}
+	
+	
+	internal unsafe static void OnBaseCommand6(MainFrameBase* pthis, wxCommandEvent* @event)
+	{
+		*(sbyte*)((byte*)@event + 32) = 1;
+	}
+	
+	
+	internal unsafe static void OnBaseCommand7(MainFrameBase* pthis, wxCommandEvent* @event)
+	{
+		*(sbyte*)((byte*)@event + 32) = 1;
+	}
+	
+	
+	internal unsafe static void OnDialogCommand1(USBProgrammerDialogBase* pthis, wxCommandEvent* @event)
+	{
+		*(sbyte*)((byte*)@event + 32) = 1;
+	}
+	
+	
+	internal unsafe static void OnDialogCommand2(USBProgrammerDialogBase* pthis, wxCommandEvent* @event)
+	{
+		*(sbyte*)((byte*)@event + 32) = 1;
+	}
+	
+	
+	internal unsafe static void OnDialogCommand3(USBProgrammerDialogBase* pthis, wxCommandEvent* @event)
+	{
+		*(sbyte*)((byte*)@event + 32) = 1;
+	}
+	
+	
+	internal unsafe static void FreeCharBuffer(wxCharBuffer* pthis)
+	{
+		Module1.free((void*)*(int*)pthis);
+	}
+	
+	
+	internal unsafe static sbyte* GetCharBufferData(wxCharBuffer* pthis)
+	{
+		return (sbyte*)*(int*)pthis;
+	}
+	
+	
+	internal unsafe static void delete(void* ptr, void* end)
+	{
+	}
+	
+	
+	/// <summary>
+	/// A null pointer is treated as an empty string. The length counts chars up to the terminator,
+	/// excluding it.
+	/// </summary>
+	internal unsafe static wxString* AssignWideString(wxString* pthis, char* psz)
+	{
+		uint count;
+		bool flag = psz != null;
+		if (flag)
+		{
+			char* ptr = psz;
+			bool flag2 = *ptr != '\0';
+			if (flag2)
+			{
+				do
+				{
+					ptr++;
+				}
+				while (*ptr != '\0');
+			}
+			count = (uint)(ptr - psz);
+		}
+		else
+		{
+			count = 0u;
+		}
+		Module1.cka((wxStringBase*)pthis, count, psz, count);
+		return pthis;
+	}
+	
+	
+	internal unsafe static bool StringDiffers(wxString* s1, char* s2)
+	{
+		return Module1.cip(s1, s2) != 0;
+	}
+	
+	
+	internal unsafe static bool TagNameEquals(XML_Tag* pthis, Storage* name)
+	{
+		return Module1.chu((Storage*)pthis, name) == 0;
+	}
+	
+	
+	internal unsafe static void OnQuit(MainFrame* pthis, wxCommandEvent* @event)
+	{
+		Module1.cjc((wxWindowBase*)pthis, true);
+	}
+	
+	
+	internal unsafe static void DestroyApp(App* pthis)
+	{
+		Module1.cke((wxApp*)pthis);
+	}
+	
+	
+	
+	/// <summary>
+	/// Everything is passed to wxEntry, and its result becomes the process exit code.
+	/// </summary>
+	internal unsafe static int WinMain(HINSTANCE__* hInstance, HINSTANCE__* hPrevInstance, sbyte* lpCmdLine, int nCmdShow)
+	{
+		return Module1.wxEntry(hInstance, hPrevInstance, lpCmdLine, nCmdShow);
+	}
+	
+	
+	
+	internal unsafe static void OnActionCommand(MainFrame* pthis, wxCommandEvent* @event)
+	{
+		Module1.beg(pthis);
+	}
+	
+	
+	internal unsafe static void OnStartCommand(MainFrame* pthis, wxCommandEvent* @event)
+	{
+		Module1.bed(pthis, false, false);
+	}
+	
+	
+	/// <summary>
+	/// This differs from OnStartCommand only in the third argument passed to bed.
+	/// </summary>
+	internal unsafe static void OnStartAlternateCommand(MainFrame* pthis, wxCommandEvent* @event)
+	{
+		Module1.bed(pthis, false, true);
+	}
+	
+	
+	/// <summary>
+	/// The first word identifies the container. A null container, or a container different from the
+	/// one the other iterator uses, goes to _invalid_parameter_noinfo before the positions are
+	/// compared.
+	/// </summary>
+	internal unsafe static bool IteratorsDiffer(std.ei* pthis, std.ei* _Right)
+	{
+		uint num = (uint)*(int*)pthis;
+		bool flag = num == 0u || num != (uint)*(int*)_Right;
+		if (flag)
+		{
+			Module1._invalid_parameter_noinfo();
+		}
+		int num2 = *(int*)((byte*)pthis + 4);
+		return num2 != *(int*)((byte*)_Right + 4);
+	}
+	
+	
+	internal unsafe static void ReleaseBuffer(std.el* pthis)
+	{
+		Module1.delete((void*)*(int*)pthis);
+	}
+	
+	
+	internal unsafe static void ReleaseBuffer(std.en* pthis)
+	{
+		Module1.delete((void*)*(int*)pthis);
+	}
+	
+	
+	internal unsafe static void ReleaseBuffer(std.ep* pthis)
+	{
+		Module1.delete((void*)*(int*)pthis);
+	}
+	
+	
+	/// <summary>
+	/// The begin, last and end words at offsets 12, 16 and 20 are cleared first, so a zero capacity
+	/// leaves an empty vector and returns false. On success last equals begin, which gives a size
+	/// of 0 with the requested capacity.
+	/// </summary>
+	internal unsafe static bool AllocateBytes(std.ed* pthis, uint _Capacity)
+	{
+		*(int*)((byte*)pthis + 12) = 0;
+		*(int*)((byte*)pthis + 16) = 0;
+		*(int*)((byte*)pthis + 20) = 0;
+		bool flag = _Capacity == 0u;
+		bool result;
+		if (flag)
+		{
+			result = false;
+		}
+		else
+		{
+			bool flag2 = 4294967295u < _Capacity;
+			if (flag2)
+			{
+				Module1.bfe();
+			}
+			byte* value = Module1.bfg((ChunkHandle*)((byte*)pthis + 8), _Capacity);
+			*(int*)((byte*)pthis + 12) = (int)value;
+			*(int*)((byte*)pthis + 16) = (int)value;
+			*(int*)((byte*)pthis + 20) = (int)(value + (int)_Capacity);
+			result = true;
+		}
+		return result;
+	}
+	
+	
+	/// <summary>
+	/// A zero count writes nothing, but the return value is still _Ptr + _Count.
+	/// </summary>
+	internal unsafe static byte* FillBytes(std.ed* pthis, byte* _Ptr, uint _Count, byte* _Val)
+	{
+		uint num = _Count;
+		byte* ptr = _Ptr;
+		bool flag = 0u < _Count;
+		if (flag)
+		{
+			do
+			{
+				*ptr = *_Val;
+				num -= 1u;
+				++ptr;
+			}
+			while (num > 0u);
+		}
+		return _Ptr + (int)_Count;
+	}
+	
+	
+	/// <summary>
+	/// Elements are 108 bytes each. The limit 39768215 keeps the byte size within 32 bits, since
+	/// 39768215 * 108 = 4294967220. For example, a capacity of 3 puts the end at begin + 324.
+	/// </summary>
+	internal unsafe static bool AllocateTags(TagVector* pthis, uint _Capacity)
+	{
+		*(int*)((byte*)pthis + 12) = 0;
+		*(int*)((byte*)pthis + 16) = 0;
+		*(int*)((byte*)pthis + 20) = 0;
+		bool flag = _Capacity == 0u;
+		bool result;
+		if (flag)
+		{
+			result = false;
+		}
+		else
+		{
+			bool flag2 = 39768215u < _Capacity;
+			if (flag2)
+			{
+				Module1.bfi();
+			}
+			XML_Tag* value = Module1.bfk((ElementRef*)((byte*)pthis + 8), _Capacity);
+			*(int*)((byte*)pthis + 12) = (int)value;
+			*(int*)((byte*)pthis + 16) = (int)value;
+			*(int*)((byte*)pthis + 20) = (int)_Capacity * 108 + (int)value;
+			result = true;
+		}
+		return result;
+	}
+	
+	
+	/// <summary>
+	/// Destroys only the elements from begin up to last, not up to end, and then deletes the
+	/// buffer. The pointers are zeroed in every case, so a second call finds nothing to free.
+	/// </summary>
+	internal unsafe static void DestroyTags(TagVector* pthis)
+	{
+		uint num = (uint)*(int*)((byte*)pthis + 12);
+		bool flag = num != 0u;
+		if (flag)
+		{
+			XML_Tag* ptr = (XML_Tag*)*(int*)((byte*)pthis + 16);
+			XML_Tag* ptr2 = (XML_Tag*)num;
+			bool flag2 = ptr2 != ptr;
+			if (flag2)
+			{
+				do
+				{
+					Module1.bef(ptr2);
+					ptr2 = (XML_Tag*)((byte*)ptr2 + 108);
+				}
+				while (ptr2 != ptr);
+			}
+			Module1.delete((void*)*(int*)((byte*)pthis + 12));
+		}
+		*(int*)((byte*)pthis + 12) = 0;
+		*(int*)((byte*)pthis + 16) = 0;
+		*(int*)((byte*)pthis + 20) = 0;
+	}
+	
+	
+	/// <summary>
+	/// Attributes are 56 bytes each. 76695844 * 56 = 4294967264 keeps the byte size within 32 bits.
+	/// </summary>
+	internal unsafe static bool AllocateAttributes(AttribVector* pthis, uint _Capacity)
+	{
+		*(int*)((byte*)pthis + 12) = 0;
+		*(int*)((byte*)pthis + 16) = 0;
+		*(int*)((byte*)pthis + 20) = 0;
+		bool flag = _Capacity == 0u;
+		bool result;
+		if (flag)
+		{
+			result = false;
+		}
+		else
+		{
+			bool flag2 = 76695844u < _Capacity;
+			if (flag2)
+			{
+				Module1.bfn();
+			}
+			XML_Attrib* value = Module1.bfp((ValueBox*)((byte*)pthis + 8), _Capacity);
+			*(int*)((byte*)pthis + 12) = (int)value;
+			*(int*)((byte*)pthis + 16) = (int)value;
+			*(int*)((byte*)pthis + 20) = (int)_Capacity * 56 + (int)value;
+			result = true;
+		}
+		return result;
+	}
+	
+	
+	internal unsafe static void FreeBytes(ChunkHandle* pthis, byte* _Ptr, uint __unnamed001)
+	{
+		Module1.delete(_Ptr);
+	}
+	
+	
+	/// <summary>
+	/// Runs bef on each tag in the range but frees no memory.
+	/// </summary>
+	internal unsafe static void DestroyTagRange(TagVector* pthis, XML_Tag* _First, XML_Tag* _Last)
+	{
+		XML_Tag* ptr = _First;
+		bool flag = _First != _Last;
+		if (flag)
+		{
+			do
+			{
+				Module1.bef(ptr);
+				ptr = (XML_Tag*)((byte*)ptr + 108);
+			}
+			while (ptr != _Last);
+		}
+	}
+	
+	
+	internal unsafe static void FreeTags(ElementRef* pthis, XML_Tag* _Ptr, uint __unnamed001)
+	{
+		Module1.delete(_Ptr);
+	}
+	
+	
+	internal unsafe static void FreeAttributes(ValueBox* pthis, XML_Attrib* _Ptr, uint __unnamed001)
+	{
+		Module1.delete(_Ptr);
+	}
+	
+	
+	/// <summary>
+	/// memmove_s allows overlapping ranges. The return value is the end of the written range, and a
+	/// zero count copies nothing.
+	/// </summary>
+	internal unsafe static byte* MoveBytes(std.ed* pthis, byte* _First, byte* _Last, byte* _Ptr)
+	{
+		uint num = (uint)((int)_Last - (int)_First);
+		byte* result = (int)num + _Ptr;
+		bool flag = num > 0u;
+		if (flag)
+		{
+			Module1.memmove_s(_Ptr, num, _First, num);
+		}
+		return result;
+	}
+	
+	
+	/// <summary>
+	/// The destination ends at _Dest, so the return value is its start.
+	/// </summary>
+	internal unsafe static byte* CopyBytesBackward(byte* _First, byte* _Last, byte* _Dest)
+	{
+		int num = (int)((int)_Last - (int)_First);
+		byte* ptr = _Dest - num;
+		bool flag = num > 0;
+		if (flag)
+		{
+			Module1.memmove_s(ptr, (uint)num, _First, (uint)num);
+		}
+		return ptr;
+	}
+	
+	
+	/// <summary>
+	/// Each attribute is two 28-byte parts at offsets 0 and 28, and both are copied from _Val.
+	/// </summary>
+	internal unsafe static void FillAttributes(XML_Attrib* _First, XML_Attrib* _Last, XML_Attrib* _Val)
+	{
+		XML_Attrib* ptr = _First;
+		bool flag = _First != _Last;
+		if (flag)
+		{
+			XML_Attrib* ptr2 = (XML_Attrib*)((byte*)_Val + 28);
+			do
+			{
+				Module1.cmn((Storage*)ptr, (Storage*)_Val);
+				Module1.cmn((Storage*)((byte*)ptr + 28), (Storage*)ptr2);
+				ptr = (XML_Attrib*)((byte*)ptr + 56);
+			}
+			while (ptr != _Last);
+		}
+	}
+	
+	
+	/// <summary>
+	/// Copies from the last attribute down to the first, so a move into an overlapping range at a
+	/// higher address never overwrites a source attribute before it is read. The return value is
+	/// the start of the destination range. For example, three 56-byte attributes ending at D give D
+	/// - 168.
+	/// </summary>
+	internal unsafe static XML_Attrib* CopyAttributesBackward(XML_Attrib* _First, XML_Attrib* _Last, XML_Attrib* _Dest, std.random_access_iterator_tag __unnamed003, std._Nonscalar_ptr_iterator_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
+	{
+		XML_Attrib* ptr = (XML_Attrib*)((byte*)_Dest - ((byte*)_Last - (byte*)_First) / 56 * 56);
+		XML_Attrib* ptr2 = _Last;
+		bool flag = _First != _Last;
+		if (flag)
+		{
+			// This is the byte distance from each source attribute to its destination, added to
+			// both 28-byte halves.
+			long ptr3 = (byte*)_Dest - (byte*)_Last;
+			do
+			{
+				ptr2 = (XML_Attrib*)((byte*)ptr2 - 56);
+				Module1.cmn((Storage*)((byte*)ptr2 + ptr3), (Storage*)ptr2);
+				XML_Attrib* ptr4 = (XML_Attrib*)((byte*)ptr2 + 28);
+				Module1.cmn((Storage*)((byte*)ptr4 + ptr3), (Storage*)ptr4);
+			}
+			while (ptr2 != _First);
+		}
+		return ptr;
+	}
+	
+	
+	internal unsafe static void DestroyGauge(wxGauge95* pthis)
+	{
+		Module1.ckv((wxGaugeBase*)pthis);
+	}
+	
+	
+	
+	internal unsafe static void OnEraseBackground(ScreenProgrammer* pthis, wxEraseEvent* @event)
+	{
+	}
+	
+	
+	/// <summary>
+	/// wxNewEventType returns a new id on each call, so calling this again changes the id that
+	/// handlers must match.
+	/// </summary>
+	internal static void RegisterScreenProgramEvent()
+	{
+		Module1.wxEVT_SCREEN_PROGRAM = Module1.wxNewEventType();
+	}
+	
+	
+	/// <summary>
+	/// Handles three cases. If the source fits in the current size, it is copied over and the size
+	/// shrinks. If it fits in the capacity, the current size is overwritten and the rest is
+	/// appended. Otherwise the buffer is freed and reallocated. For example, size 4, capacity 10
+	/// and source 7: four bytes are overwritten and three are appended.
+	/// </summary>
+	internal unsafe static std.ed* AssignBytes(std.ed* pthis, std.ed* _Right)
+	{
+		// Self-assignment does nothing.
+		bool flag = pthis != _Right;
+		if (flag)
+		{
+			uint num = (uint)*(int*)((byte*)_Right + 16);
+			uint num2 = (uint)*(int*)((byte*)_Right + 12);
+			uint num3 = num - num2;
+			bool flag2 = num3 == 0u;
+			// An empty source goes to bhn instead of copying zero bytes.
+			if (flag2)
+			{
+				Module1.bhn(pthis);
+			}
+			else
+			{
+				uint value = (uint)*(int*)((byte*)pthis + 16);
+				uint num4 = (uint)*(int*)((byte*)pthis + 12);
+				bool flag3 = num3 <= value - num4;
+				if (flag3)
+				{
+					Module1.CopyBytes((byte*)num2, (byte*)num, (byte*)num4);
+					*(int*)((byte*)pthis + 16) = *(int*)((byte*)pthis + 12) - *(int*)((byte*)_Right + 12) + *(int*)((byte*)_Right + 16);
+				}
+				else
+				{
+					int num6 = 0;
+					bool flag4 = num4 != 0u;
+					if (flag4)
+					{
+						// Capacity is end minus begin, and it counts as 0 when no buffer is held.
+						num6 = *(int*)((byte*)pthis + 20) - (int)num4;
+					}
+					bool flag5 = num3 <= (uint)num6;
+					if (flag5)
+					{
+						byte* source = (byte*)*(int*)((byte*)_Right + 12);
+						byte* value2 = source + (value - num4);
+						Module1.CopyBytes(source, value2, (byte*)num4);
+						*(int*)((byte*)pthis + 16) = (int)Module1.CopyBytesTo(pthis, value2, (byte*)*(int*)((byte*)_Right + 16), (byte*)*(int*)((byte*)pthis + 16));
+					}
+					else
+					{
+						bool flag6 = num4 != 0u;
+						if (flag6)
+						{
+							Module1.delete((void*)num4);
+						}
+						// The old buffer is already deleted here, so AllocateBytes must succeed
+						// before anything is copied.
+						uint num7 = (uint)(*(int*)((byte*)_Right + 16) - *(int*)((byte*)_Right + 12));
+						bool flag7 = Module1.AllocateBytes(pthis, num7);
+						if (flag7)
+						{
+							*(int*)((byte*)pthis + 16) = (int)Module1.CopyBytesTo(pthis, (byte*)*(int*)((byte*)_Right + 12), (byte*)*(int*)((byte*)_Right + 16), (byte*)*(int*)((byte*)pthis + 12));
+						}
+					}
+				}
+			}
+		}
+		return pthis;
+	}
+	
+	
+	internal unsafe static byte* CopyBytes(byte* _First, byte* _Last, byte* _Dest)
+	{
+		int num = (int)_Last - (int)_First;
+		byte* num2 = num + _Dest;
+		bool flag = num > 0;
+		if (flag)
+		{
+			Module1.memmove_s(_Dest, (uint)num, _First, (uint)num);
+		}
+		return num2;
+	}
+	
+	
+	internal unsafe static byte* CopyBytesTo(std.ed* pthis, byte* _First, byte* _Last, byte* _Ptr)
+	{
+		uint num = (uint)((int)_Last - (int)_First);
+		byte* num2 = (int)num + _Ptr;
+		bool flag = num > 0u;
+		if (flag)
+		{
+			Module1.memmove_s(_Ptr, num, _First, num);
+		}
+		return num2;
+	}
+	
+	
+	/// <summary>
+	/// Replaces the bits under mask 3584 with 2048 and leaves flags outside the mask unchanged.
+	/// </summary>
+	internal unsafe static std.ios_base* SetHex(std.ios_base* _Iosbase)
+	{
+		Module1.cmm(_Iosbase, 2048, 3584);
+		return _Iosbase;
+	}
+	
+	
+	internal unsafe static Device* InitDevice(Device* pthis, sbyte* i_path)
+	{
+		Module1.blj((Storage*)pthis, (sbyte*)i_path);
+		return pthis;
+	}
+	
+	
+	/// <summary>
+	/// Open handles are closed and set to -1 before reopening. The write handle is opened first at
+	/// offset 8 and the read handle second at offset 4. Success is judged only by GetLastError
+	/// being zero, and that value is kept at offset 80.
+	/// </summary>
+	internal unsafe static bool OpenDevice(Transfer* pthis, Device* device)
+	{
+		bool flag = *(sbyte*)pthis != 0;
+		if (flag)
+		{
+			Module1.CloseHandle((void*)*(int*)((byte*)pthis + 8));
+			Module1.CloseHandle((void*)*(int*)((byte*)pthis + 4));
+			*(int*)((byte*)pthis + 4) = -1;
+			*(int*)((byte*)pthis + 8) = -1;
+			*(sbyte*)pthis = 0;
+		}
+		*(sbyte*)pthis = 0;
+		*(int*)((byte*)pthis + 8) = (int)Module1.CreateFileA(Module1.bll((Storage*)device), 1073741824u, 3u, null, 3u, 0u, null);
+		uint lastError = Module1.GetLastError();
+		*(int*)((byte*)pthis + 80) = (int)lastError;
+		bool result;
+		bool flag2 = lastError != 0u;
+		if (flag2)
+		{
+			result = false;
+		}
+		else
+		{
+			*(int*)((byte*)pthis + 4) = (int)Module1.CreateFileA(Module1.bll((Storage*)device), 2147483648u, 3u, null, 3u, 0u, null);
+			uint lastError2 = Module1.GetLastError();
+			*(int*)((byte*)pthis + 80) = (int)lastError2;
+			// The open flag is set only when both opens report no error.
+			sbyte b = (sbyte)((lastError2 == 0u) ? 1 : 0);
+			*(sbyte*)pthis = b;
+			result = b != 0;
+		}
+		return result;
+	}
+	
+	
+	internal unsafe static Device** FillDevicePointers(std.fe* pthis, Device** _Ptr, uint _Count, Device** _Val)
+	{
+		Device** ptr = _Ptr;
+		uint num = _Count;
+		bool flag = 0u < _Count;
+		if (flag)
+		{
+			do
+			{
+				*(int*)ptr = *(int*)_Val;
+				num -= 1u;
+				ptr = (Device**)((byte*)ptr + 4);
+			}
+			while (num > 0u);
+		}
+		return (Device**)((byte*)_Ptr + (int)(_Count * 4u));
+	}
+	
+	
+	internal unsafe static void FreeDevicePointers(OwnerSlot* pthis, Device** _Ptr, uint __unnamed001)
+	{
+		Module1.delete(_Ptr);
+	}
+	
+	
+	/// <summary>
+	/// The shift turns the byte span into a count of 4-byte pointers. For example, 12 bytes give 3
+	/// pointers, and 12 bytes are moved.
+	/// </summary>
+	internal unsafe static Device** CopyDevicePointers(std.fe* pthis, Device** _First, Device** _Last, Device** _Ptr)
+	{
+		int num = (int)((int)_Last - (int)_First >> 2);
+		int num2 = num * 4;
+		Device** num3 = (Device**)((byte*)_Ptr + num2);
+		bool flag = num > 0;
+		if (flag)
+		{
+			Module1.memmove_s(_Ptr, (uint)num2, _First, (uint)num2);
+		}
+		return num3;
+	}
+}
