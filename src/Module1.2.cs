@@ -3,45 +3,21 @@ internal partial class Module1
         #region CLR-metadata
 
 
-        [global::System.Runtime.InteropServices.DllImport("", EntryPoint = "", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl, CharSet = global::System.Runtime.InteropServices.CharSet.None, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
-        [global::System.Security.SuppressUnmanagedCodeSecurity()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-        public static extern unsafe void delete(void* pointer);
+        public static unsafe partial void delete(void* pointer);
 
-        [global::System.Runtime.InteropServices.DllImport("", EntryPoint = "", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl, CharSet = global::System.Runtime.InteropServices.CharSet.None, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
-        [global::System.Security.SuppressUnmanagedCodeSecurity()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-        public static extern unsafe global::System.Int32 memmove_s(void* destination, global::System.UInt32 destinationSize, void* source, global::System.UInt32 count);
+        public static unsafe partial global::System.Int32 memmove_s(void* destination, global::System.UInt32 destinationSize, void* source, global::System.UInt32 count);
 
-        [global::System.Runtime.InteropServices.DllImport("", EntryPoint = "", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.ThisCall, CharSet = global::System.Runtime.InteropServices.CharSet.None, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
-        [global::System.Security.SuppressUnmanagedCodeSecurity()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-        public static extern unsafe global::System.Int32 SetFlags(global::std.ios_base* iosBase, global::System.Int32 flags, global::System.Int32 mask);
+        public static unsafe partial global::System.Int32 SetFlags(global::std.ios_base* iosBase, global::System.Int32 flags, global::System.Int32 mask);
 
-        [global::System.Runtime.InteropServices.DllImport("", EntryPoint = "", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.ThisCall, CharSet = global::System.Runtime.InteropServices.CharSet.None, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
-        [global::System.Security.SuppressUnmanagedCodeSecurity()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-        public static extern unsafe global::System.Int32 SetFlags(global::std.ios_base* iosBase, global::System.Int32 flags);
+        public static unsafe partial global::System.Int32 SetFlags(global::std.ios_base* iosBase, global::System.Int32 flags);
 
-        [global::System.Runtime.InteropServices.DllImport("", EntryPoint = "", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.StdCall, CharSet = global::System.Runtime.InteropServices.CharSet.None, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
-        [global::System.Security.SuppressUnmanagedCodeSecurity()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-        public static extern unsafe global::System.Int32 CloseHandle(void* handle);
+        public static unsafe partial global::System.Int32 CloseHandle(void* handle);
 
-        [global::System.Runtime.InteropServices.DllImport("", EntryPoint = "", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.ThisCall, CharSet = global::System.Runtime.InteropServices.CharSet.None, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
-        [global::System.Security.SuppressUnmanagedCodeSecurity()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-        public static extern unsafe void DestroyStorage(global::std.Storage* storage);
+        public static unsafe partial void DestroyStorage(global::std.Storage* storage);
 
-        [global::System.Runtime.InteropServices.DllImport("", EntryPoint = "", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.ThisCall, CharSet = global::System.Runtime.InteropServices.CharSet.None, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
-        [global::System.Security.SuppressUnmanagedCodeSecurity()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-        public static extern unsafe global::std.Storage* AssignStorage(global::std.Storage* storage, sbyte* text);
+        public static unsafe partial global::std.Storage* AssignStorage(global::std.Storage* storage, sbyte* text);
 
-        [global::System.Runtime.InteropServices.DllImport("", EntryPoint = "", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.ThisCall, CharSet = global::System.Runtime.InteropServices.CharSet.None, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
-        [global::System.Security.SuppressUnmanagedCodeSecurity()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-        public static extern unsafe global::std.Storage* AssignStorage(global::std.Storage* storage, global::std.Storage* source);
+        public static unsafe partial global::std.Storage* AssignStorage(global::std.Storage* storage, global::std.Storage* source);
 
 
         #endregion
@@ -227,7 +203,7 @@ internal partial class Module1
                     // surplus tail goes to bfl, and last is moved to first + size * 56.
                     if ((global::System.UInt32)_Size <= (global::System.UInt32)_Oldsize)
                     {
-                        global::XML_Attrib* _Newlast = Module1.bkt(rightFirst, rightLast, _First);
+                        global::XML_Attrib* _Newlast = Module1.CopyAttribRange(rightFirst, rightLast, _First, default, default, default);
                         Module1.bfl(target, _Newlast, *targetLast);
                         *targetLast = (global::XML_Attrib*)((byte*)*targetFirst + _Size * 56);
                     }
@@ -251,7 +227,7 @@ internal partial class Module1
                         if ((global::System.UInt32)_Size <= (global::System.UInt32)_Capacity)
                         {
                             global::XML_Attrib* _Mid = (global::XML_Attrib*)((byte*)rightFirst + _Oldsize * 56);
-                            Module1.bkt(rightFirst, _Mid, _First);
+                            Module1.CopyAttribRange(rightFirst, _Mid, _First, default, default, default);
                             *targetLast = Module1.bku(target, _Mid, rightLast, *targetLast);
                         }
                         else
@@ -264,7 +240,7 @@ internal partial class Module1
                                 Module1.bfl(target, _First, _Oldlast);
                                 Module1.delete((void*)*targetFirst);
                             }
-                            if (Module1.bfb(target, (global::System.UInt32)_Size))
+                            if (Module1.AllocateAttributes(target, (global::System.UInt32)_Size))
                             {
                                 *targetLast = Module1.bku(target, rightFirst, rightLast, *targetFirst);
                             }
@@ -355,7 +331,7 @@ internal partial class Module1
                                 }
                                 Module1.delete((void*)*targetFirst);
                             }
-                            if (Module1.bey(target, (global::System.UInt32)_Size))
+                            if (Module1.AllocateTags(target, (global::System.UInt32)_Size))
                             {
                                 *targetLast = Module1.bks(target, rightFirst, rightLast, *targetFirst);
                             }

@@ -1,4 +1,5 @@
 using System;
+using std;
 using usb_phx;
 
 internal partial class Module1
@@ -896,6 +897,200 @@ internal partial class Module1
 	
 	
 	/// <summary>
+	/// The main frame's menu commands: the first three have only the base's handlers, the last four
+	/// are MainFrame's.
+	/// </summary>
+	internal const int ID_COMMAND1 = 1001, ID_COMMAND2 = 1002, ID_COMMAND3 = 1003, ID_QUIT = 1004, ID_ACTION = 1005, ID_START = 1006, ID_START_ALTERNATE = 1007;
+	
+	internal static int wxEVT_SCREEN_PROGRAM;
+	
+	
+	/// <summary>
+	/// The start: the module start-up, then WinMain with the command line.
+	/// </summary>
+	internal unsafe static int Main(string[] args)
+	{
+		c.LanguageSupport languageSupport;
+		Module1.InitializeModule(Module1.ConstructLanguageSupport(&languageSupport));
+		Module1.DestroyLanguageSupport(&languageSupport);
+		return Module1.WinMain(null, null, (sbyte*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(string.Join(" ", args)), 1);
+	}
+	
+	
+	/// <summary>
+	/// IMPLEMENT_APP's part: wxEntry creates the application with this.
+	/// </summary>
+	internal unsafe static wxApp* wxCreateApp()
+	{
+		return (wxApp*)Module1.@new((uint)sizeof(App));
+	}
+	
+	
+	internal unsafe static bool OnInit(App* pthis)
+	{
+		MainFrame* frame = Module1.ConstructMainFrame((MainFrame*)Module1.@new((uint)sizeof(MainFrame)));
+		Module1.Show((wxWindowBase*)frame);
+		return true;
+	}
+	
+	
+	/// <summary>
+	/// Connects the callbacks to the ids from firstId on, one each.
+	/// </summary>
+	internal unsafe static void ConnectCommands(wxEvtHandler* pthis, int firstId, int eventType, params EventCallback[] callbacks)
+	{
+		for (int i = 0; i < callbacks.Length; i++)
+		{
+			Module1.Connect(pthis, firstId + i, eventType, callbacks[i], null, null);
+		}
+	}
+	
+	
+	internal unsafe static MainFrameBase* ConstructMainFrameBase(MainFrameBase* pthis)
+	{
+		Module1.CreateWindow((wxWindowBase*)pthis, null, "Program");
+		Module1.Connect((wxEvtHandler*)pthis, Module1.wxEVT_CLOSE_WINDOW, (handler, @event) => Module1.OnBaseClose((MainFrameBase*)handler, (wxCloseEvent*)@event), null, null);
+		Module1.ConnectCommands((wxEvtHandler*)pthis, ID_COMMAND1, Module1.wxEVT_COMMAND_MENU_SELECTED,
+			(handler, @event) => Module1.OnBaseCommand1((MainFrameBase*)handler, (wxCommandEvent*)@event),
+			(handler, @event) => Module1.OnBaseCommand2((MainFrameBase*)handler, (wxCommandEvent*)@event),
+			(handler, @event) => Module1.OnBaseCommand3((MainFrameBase*)handler, (wxCommandEvent*)@event),
+			(handler, @event) => Module1.OnBaseCommand4((MainFrameBase*)handler, (wxCommandEvent*)@event),
+			(handler, @event) => Module1.OnBaseCommand5((MainFrameBase*)handler, (wxCommandEvent*)@event),
+			(handler, @event) => Module1.OnBaseCommand6((MainFrameBase*)handler, (wxCommandEvent*)@event),
+			(handler, @event) => Module1.OnBaseCommand7((MainFrameBase*)handler, (wxCommandEvent*)@event));
+		return pthis;
+	}
+	
+	
+	/// <summary>
+	/// MainFrame's handlers are connected after the base's, so they are found first and take their
+	/// place. The ScreenProgrammer pointer is kept at offset 4.
+	/// </summary>
+	internal unsafe static MainFrame* ConstructMainFrame(MainFrame* pthis)
+	{
+		Module1.ConstructMainFrameBase((MainFrameBase*)pthis);
+		Module1.ConnectCommands((wxEvtHandler*)pthis, ID_QUIT, Module1.wxEVT_COMMAND_MENU_SELECTED,
+			(handler, @event) => Module1.OnQuit((MainFrame*)handler, (wxCommandEvent*)@event),
+			(handler, @event) => Module1.OnActionCommand((MainFrame*)handler, (wxCommandEvent*)@event),
+			(handler, @event) => Module1.OnStartCommand((MainFrame*)handler, (wxCommandEvent*)@event),
+			(handler, @event) => Module1.OnStartAlternateCommand((MainFrame*)handler, (wxCommandEvent*)@event));
+		*(ScreenProgrammer**)((byte*)pthis + 4) = Module1.ConstructScreenProgrammer((ScreenProgrammer*)Module1.@new((uint)sizeof(ScreenProgrammer)), (wxWindowBase*)pthis);
+		return pthis;
+	}
+	
+	
+	internal unsafe static ScreenProgrammer* ConstructScreenProgrammer(ScreenProgrammer* pthis, wxWindowBase* parent)
+	{
+		Module1.CreateWindow((wxWindowBase*)pthis, parent, "Screen programmer");
+		Module1.Connect((wxEvtHandler*)pthis, Module1.wxEVT_ERASE_BACKGROUND, (handler, @event) => Module1.OnEraseBackground((ScreenProgrammer*)handler, (wxEraseEvent*)@event), null, null);
+		return pthis;
+	}
+	
+	
+	/// <summary>
+	/// The gauge pointer is kept at offset 4; the OK, Cancel and Apply buttons go to OnDialogCommand1..3.
+	/// </summary>
+	internal unsafe static USBProgrammerDialogBase* ConstructUSBProgrammerDialogBase(USBProgrammerDialogBase* pthis, wxWindowBase* parent)
+	{
+		Module1.CreateWindow((wxWindowBase*)pthis, parent, "USB programmer");
+		wxGauge95* gauge = (wxGauge95*)Module1.@new(4u);
+		Module1.CreateWindow((wxWindowBase*)gauge, (wxWindowBase*)pthis, null);
+		*(wxGauge95**)((byte*)pthis + 4) = gauge;
+		Module1.ConnectCommands((wxEvtHandler*)pthis, wxID_OK, Module1.wxEVT_COMMAND_BUTTON_CLICKED,
+			(handler, @event) => Module1.OnDialogCommand1((USBProgrammerDialogBase*)handler, (wxCommandEvent*)@event),
+			(handler, @event) => Module1.OnDialogCommand2((USBProgrammerDialogBase*)handler, (wxCommandEvent*)@event),
+			(handler, @event) => Module1.OnDialogCommand3((USBProgrammerDialogBase*)handler, (wxCommandEvent*)@event));
+		return pthis;
+	}
+	
+	
+	/// <summary>
+	/// The timer is at offset 8, the device list at 16 (first, last and end at 28, 32 and 36) and the
+	/// transfer at 40, closed until a device opens.
+	/// </summary>
+	internal unsafe static USBProgrammerDialog* ConstructUSBProgrammerDialog(USBProgrammerDialog* pthis, wxWindowBase* parent)
+	{
+		Module1.ConstructUSBProgrammerDialogBase((USBProgrammerDialogBase*)pthis, parent);
+		Module1.InitTimer((wxTimer*)((byte*)pthis + 8), (wxEvtHandler*)pthis);
+		Module1.Connect((wxEvtHandler*)pthis, Module1.wxEVT_TIMER, (handler, @event) => Module1.HandleTimerEvent((USBProgrammerDialog*)handler, (wxTimerEvent*)@event), null, null);
+		*(int*)((byte*)pthis + 28) = *(int*)((byte*)pthis + 32) = *(int*)((byte*)pthis + 36) = 0;
+		*((byte*)pthis + 40) = 0;
+		return pthis;
+	}
+	
+	
+	internal unsafe static void DestroyUSBProgrammerDialog(USBProgrammerDialog* pthis)
+	{
+		Module1.StopTimer((wxTimer*)((byte*)pthis + 8));
+		Module1.CloseTimerHandles((USBTimerDevice*)((byte*)pthis + 40));
+		Device** first = *(Device***)((byte*)pthis + 28);
+		for (Device** slot = first; slot != *(Device***)((byte*)pthis + 32); slot++)
+		{
+			Module1.DestroyDeviceArray((USBProgrammerDialog.Device*)slot);
+		}
+		Module1.FreeDevicePointers((OwnerSlot*)((byte*)pthis + 24), first, 0u);
+		wxGauge95* gauge = *(wxGauge95**)((byte*)pthis + 4);
+		Module1.DestroyGauge(gauge);
+		Module1.delete(gauge);
+		Module1.DestroyTopLevelWindow((wxTopLevelWindow*)pthis);
+	}
+	
+	
+	/// <summary>
+	/// The Action command: the USB programmer dialog, shown modally with its timer running, and
+	/// destroyed when it ends.
+	/// </summary>
+	internal unsafe static void beg(MainFrame* pthis)
+	{
+		USBProgrammerDialog dialog;
+		Module1.ConstructUSBProgrammerDialog(&dialog, (wxWindowBase*)pthis);
+		Module1.StartTimer((wxTimer*)((byte*)&dialog + 8), 100);
+		Module1.ShowModal((wxWindowBase*)&dialog);
+		Module1.DestroyUSBProgrammerDialog(&dialog);
+	}
+	
+	
+	/// <summary>
+	/// Each timer tick: a device for the path in the program's first argument joins the device list
+	/// and is opened on the transfer. Once it opens, the timer stops and the dialog ends with wxID_OK;
+	/// until then the gauge advances by one.
+	/// </summary>
+	internal unsafe static void biz(USBProgrammerDialog* pthis)
+	{
+		std.fe* devices = (std.fe*)((byte*)pthis + 16);
+		Device* device = Module1.InitDevice((Device*)Module1.@new((uint)sizeof(Device)), *(sbyte**)(*(int*)((byte*)Module1.wxTheApp + 4) + 4));
+		Device** first = *(Device***)((byte*)devices + 12);
+		Device** last = *(Device***)((byte*)devices + 16);
+		Device** buffer = (Device**)Module1.@new((uint)((byte*)last - (byte*)first) + 4u);
+		*(Device***)((byte*)devices + 16) = *(Device***)((byte*)devices + 20) = Module1.FillDevicePointers(devices, Module1.CopyDevicePointers(devices, first, last, buffer), 1u, &device);
+		Module1.FreeDevicePointers((OwnerSlot*)((byte*)devices + 8), first, 0u);
+		*(Device***)((byte*)devices + 12) = buffer;
+		if (Module1.OpenDevice((Transfer*)((byte*)pthis + 40), device))
+		{
+			Module1.StopTimer((wxTimer*)((byte*)pthis + 8));
+			Module1.EndModal((wxWindowBase*)pthis, wxID_OK);
+		}
+		else
+		{
+			wxGauge95* gauge = *(wxGauge95**)((byte*)pthis + 4);
+			Module1.SetGaugeValue(gauge, Module1.GetGaugeValue(gauge) + 1);
+		}
+	}
+	
+	
+	/// <summary>
+	/// Start and Start alternate: shows the ScreenProgrammer and sends it the screen program command
+	/// event with the two flags as its int and extra long.
+	/// </summary>
+	internal unsafe static void bed(MainFrame* pthis, bool flag, bool alternate)
+	{
+		ScreenProgrammer* screen = *(ScreenProgrammer**)((byte*)pthis + 4);
+		Module1.Show((wxWindowBase*)screen);
+		Module1.SendEvent((wxEvtHandler*)screen, Module1.wxEVT_SCREEN_PROGRAM, 0, flag ? 1 : 0, alternate ? 1 : 0);
+	}
+	
+	
+	/// <summary>
 	/// The first word identifies the container. A null container, or a container different from the
 	/// one the other iterator uses, goes to _invalid_parameter_noinfo before the positions are
 	/// compared.
@@ -1117,6 +1312,137 @@ internal partial class Module1
 	
 	
 	/// <summary>
+	/// The allocators of the byte, tag and attribute vectors take n elements of 1, 108 or 56 bytes
+	/// from new; FreeBytes, FreeTags and FreeAttributes give them back.
+	/// </summary>
+	internal unsafe static byte* bfg(ChunkHandle* pthis, uint _Count)
+	{
+		return (byte*)Module1.@new(_Count);
+	}
+	
+	
+	internal unsafe static XML_Tag* bfk(ElementRef* pthis, uint _Count)
+	{
+		return (XML_Tag*)Module1.@new(_Count * 108u);
+	}
+	
+	
+	internal unsafe static XML_Attrib* bfp(ValueBox* pthis, uint _Count)
+	{
+		return (XML_Attrib*)Module1.@new(_Count * 56u);
+	}
+	
+	
+	/// <summary>
+	/// The length errors that AllocateBytes, AllocateTags and AllocateAttributes raise past their
+	/// limits.
+	/// </summary>
+	internal static void bfe()
+	{
+		throw new InvalidOperationException("vector<T> too long");
+	}
+	
+	
+	internal static void bfi()
+	{
+		throw new InvalidOperationException("vector<T> too long");
+	}
+	
+	
+	internal static void bfn()
+	{
+		throw new InvalidOperationException("vector<T> too long");
+	}
+	
+	
+	/// <summary>
+	/// Copy-constructs a tag in raw memory: its name, then empty vectors that CopyTag fills.
+	/// </summary>
+	internal unsafe static XML_Tag* bde(XML_Tag* pthis, XML_Tag* _Right)
+	{
+		Module1.blj((Storage*)pthis, Module1.bll((Storage*)_Right));
+		Module1.AllocateAttributes((AttribVector*)((byte*)pthis + 60), 0u);
+		Module1.AllocateTags((TagVector*)((byte*)pthis + 84), 0u);
+		return Module1.CopyTag(pthis, _Right);
+	}
+	
+	
+	/// <summary>
+	/// Destroys a tag: its child tags, its attributes with their buffer, and its name.
+	/// </summary>
+	internal unsafe static void bef(XML_Tag* pthis)
+	{
+		Module1.DestroyTags((TagVector*)((byte*)pthis + 84));
+		AttribVector* attributes = (AttribVector*)((byte*)pthis + 60);
+		Module1.bfl(attributes, *(XML_Attrib**)((byte*)attributes + 12), *(XML_Attrib**)((byte*)attributes + 16));
+		Module1.delete((void*)*(int*)((byte*)attributes + 12));
+		Module1.DestroyStorage((Storage*)pthis);
+	}
+	
+	
+	/// <summary>
+	/// Constructs copies of [_First, _Last) in the raw memory at _Dest and returns their end.
+	/// </summary>
+	internal unsafe static XML_Tag* bks(TagVector* pthis, XML_Tag* _First, XML_Tag* _Last, XML_Tag* _Dest)
+	{
+		for (; _First != _Last; _First = (XML_Tag*)((byte*)_First + 108))
+		{
+			Module1.ConstructTag((ElementRef*)((byte*)pthis + 8), _Dest, _First);
+			_Dest = (XML_Tag*)((byte*)_Dest + 108);
+		}
+		return _Dest;
+	}
+	
+	
+	internal unsafe static XML_Attrib* bku(AttribVector* pthis, XML_Attrib* _First, XML_Attrib* _Last, XML_Attrib* _Dest)
+	{
+		for (; _First != _Last; _First = (XML_Attrib*)((byte*)_First + 56))
+		{
+			Module1.blj((Storage*)_Dest, Module1.bll((Storage*)_First));
+			Module1.blj((Storage*)((byte*)_Dest + 28), Module1.bll((Storage*)((byte*)_First + 28)));
+			_Dest = (XML_Attrib*)((byte*)_Dest + 56);
+		}
+		return _Dest;
+	}
+	
+	
+	/// <summary>
+	/// Destroys both strings of each attribute in the range but frees no buffer.
+	/// </summary>
+	internal unsafe static void bfl(AttribVector* pthis, XML_Attrib* _First, XML_Attrib* _Last)
+	{
+		for (; _First != _Last; _First = (XML_Attrib*)((byte*)_First + 56))
+		{
+			Module1.DestroyStorage((Storage*)_First);
+			Module1.DestroyStorage((Storage*)((byte*)_First + 28));
+		}
+	}
+	
+	
+	/// <summary>
+	/// The clears destroy the elements and set last back to first, keeping the buffer.
+	/// </summary>
+	internal unsafe static void bkk(TagVector* pthis)
+	{
+		Module1.DestroyTagRange(pthis, *(XML_Tag**)((byte*)pthis + 12), *(XML_Tag**)((byte*)pthis + 16));
+		*(int*)((byte*)pthis + 16) = *(int*)((byte*)pthis + 12);
+	}
+	
+	
+	internal unsafe static void bkm(AttribVector* pthis)
+	{
+		Module1.bfl(pthis, *(XML_Attrib**)((byte*)pthis + 12), *(XML_Attrib**)((byte*)pthis + 16));
+		*(int*)((byte*)pthis + 16) = *(int*)((byte*)pthis + 12);
+	}
+	
+	
+	internal unsafe static void bhn(std.ed* pthis)
+	{
+		*(int*)((byte*)pthis + 16) = *(int*)((byte*)pthis + 12);
+	}
+	
+	
+	/// <summary>
 	/// memmove_s allows overlapping ranges. The return value is the end of the written range, and a
 	/// zero count copies nothing.
 	/// </summary>
@@ -1161,8 +1487,8 @@ internal partial class Module1
 			XML_Attrib* ptr2 = (XML_Attrib*)((byte*)_Val + 28);
 			do
 			{
-				Module1.cmn((Storage*)ptr, (Storage*)_Val);
-				Module1.cmn((Storage*)((byte*)ptr + 28), (Storage*)ptr2);
+				Module1.AssignStorage((Storage*)ptr, (Storage*)_Val);
+				Module1.AssignStorage((Storage*)((byte*)ptr + 28), (Storage*)ptr2);
 				ptr = (XML_Attrib*)((byte*)ptr + 56);
 			}
 			while (ptr != _Last);
@@ -1189,9 +1515,9 @@ internal partial class Module1
 			do
 			{
 				ptr2 = (XML_Attrib*)((byte*)ptr2 - 56);
-				Module1.cmn((Storage*)((byte*)ptr2 + ptr3), (Storage*)ptr2);
+				Module1.AssignStorage((Storage*)((byte*)ptr2 + ptr3), (Storage*)ptr2);
 				XML_Attrib* ptr4 = (XML_Attrib*)((byte*)ptr2 + 28);
-				Module1.cmn((Storage*)((byte*)ptr4 + ptr3), (Storage*)ptr4);
+				Module1.AssignStorage((Storage*)((byte*)ptr4 + ptr3), (Storage*)ptr4);
 			}
 			while (ptr2 != _First);
 		}
@@ -1323,7 +1649,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static std.ios_base* SetHex(std.ios_base* _Iosbase)
 	{
-		Module1.cmm(_Iosbase, 2048, 3584);
+		Module1.SetFlags(_Iosbase, 2048, 3584);
 		return _Iosbase;
 	}
 	
