@@ -70,7 +70,9 @@ internal partial class Module1
 		{
 			return 34;
 		}
-		Buffer.MemoryCopy(source, destination, destinationSize, count);
+		byte[] copy = new byte[count];
+		Marshal.Copy(new IntPtr(source), copy, 0, (int)count);
+		Marshal.Copy(copy, 0, new IntPtr(destination), (int)count);
 		return 0;
 	}
 
