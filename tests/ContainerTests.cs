@@ -81,7 +81,6 @@ public unsafe class ContainerTests
 		Assert.False(Module1.TagNameEquals(At(children, 0), (Storage*)root));
 		Module1.AssignTagVector(children, Tags("u", "v"));
 		Assert.Equal("v", Read(At(children, 1)));
-		Module1.AssignTagVector(children, (TagVector*)((byte*)copy + 84));
 		Module1.AssignTagVector(children, Tags("p", "q", "r"));
 		Assert.Equal("r", Read(At(children, 2)));
 		Module1.DestroyTags(children);
