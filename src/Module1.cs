@@ -1663,8 +1663,9 @@ internal partial class Module1
 	
 	/// <summary>
 	/// Open handles are closed and set to -1 before reopening. The write handle is opened first at
-	/// offset 8 and the read handle second at offset 4. Success is judged only by GetLastError
-	/// being zero, and that value is kept at offset 80.
+	/// offset 8 and the read handle second at offset 4, and the write handle is closed again when the
+	/// read open fails. Success is judged only by GetLastError being zero, and that value is kept at
+	/// offset 80.
 	/// </summary>
 	internal unsafe static bool OpenDevice(Transfer* pthis, Device* device)
 	{
@@ -1695,6 +1696,11 @@ internal partial class Module1
 			// The open flag is set only when both opens report no error.
 			sbyte b = (sbyte)((lastError2 == 0u) ? 1 : 0);
 			*(sbyte*)pthis = b;
+			if (b == 0)
+			{
+				Module1.CloseHandle((void*)*(int*)((byte*)pthis + 8));
+				*(int*)((byte*)pthis + 8) = -1;
+			}
 			result = b != 0;
 		}
 		return result;
