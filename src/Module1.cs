@@ -24,66 +24,67 @@ internal partial class Module1
 	}
 	
 	/// <summary>
-	/// Pending means asd holds but gm is not set, or ase holds, go is not set and native startup is
-	/// still uninitialized.
+	/// Pending means HasPerProcessInitializers holds but InitializedPerProcess is not set, or
+	/// HasNativeInitializers holds, InitializedNative is not set and native startup is still
+	/// uninitialized.
 	/// </summary>
 	internal static bool IsInitializationPending()
 	{
-		return (Module1.asd() && !Module1.gm) || (Module1.ase() && !Module1.go && Module1.__native_startup_state == __enative_startup_state.__uninitialized);
+		return (Module1.HasPerProcessInitializers() && !Module1.InitializedPerProcess) || (Module1.HasNativeInitializers() && !Module1.InitializedNative && Module1.__native_startup_state == __enative_startup_state.__uninitialized);
 	}
 	
 	/// <summary>
-	/// While ge is 0, OnDomainUnload does nothing.
+	/// While Initialized is 0, OnDomainUnload does nothing.
 	/// </summary>
 	internal static void ResetInitialized()
 	{
-		Module1.ge = 0;
+		Module1.Initialized = 0;
 	}
 	
 	/// <summary>
-	/// Clearing fu lets the OnDomainUnload exit path run again.
+	/// Clearing ExitStarted lets the OnDomainUnload exit path run again.
 	/// </summary>
 	internal static void ResetExitStarted()
 	{
-		Module1.fu = 0;
+		Module1.ExitStarted = 0;
 	}
 	
 	internal static void ResetLoaded()
 	{
-		Module1.fz = false;
+		Module1.Loaded = false;
 	}
 	
 	internal static void ResetFirstState()
 	{
-		Module1.gh = c.Progress.State.Unknown;
+		Module1.FirstState = c.Progress.State.Unknown;
 	}
 	
 	internal static void ResetSecondState()
 	{
-		Module1.gc = c.Progress.State.Unknown;
+		Module1.SecondState = c.Progress.State.Unknown;
 	}
 	
 	internal static void ResetThirdState()
 	{
-		Module1.gk = c.Progress.State.Unknown;
+		Module1.ThirdState = c.Progress.State.Unknown;
 	}
 	
 	internal static void ResetFourthState()
 	{
-		Module1.fx = c.Progress.State.Unknown;
+		Module1.FourthState = c.Progress.State.Unknown;
 	}
 	
 	
 	/// <summary>
-	/// The message is stored before asg runs, so a failure in asg is reported with this stage's
-	/// text.
+	/// The message is stored before RunDefaultDomainInitializers runs, so a failure in
+	/// RunDefaultDomainInitializers is reported with this stage's text.
 	/// </summary>
 	internal unsafe static void InitializeDefaultDomain(c.LanguageSupport* cliMain)
 	{
 		HandleBlock* @object = (HandleBlock*)cliMain;
 		string message = "The C++ module failed to load while attempting to initialize the default appdomain.\n";
 		Module1.SetHandleMessage(@object, message);
-		Module1.asg();
+		Module1.RunDefaultDomainInitializers();
 	}
 	
 	/// <summary>
@@ -94,7 +95,7 @@ internal partial class Module1
 		HandleBlock* @object = (HandleBlock*)cliMain;
 		string message = "The C++ module failed to load during registration for the unload events.\n";
 		Module1.SetHandleMessage(@object, message);
-		Module1.blh(new System.EventHandler(Module1.OnDomainUnload));
+		Module1.RegisterUnloadHandler(new System.EventHandler(Module1.OnDomainUnload));
 	}
 	
 	internal static void InvokeAppExitCallback()
@@ -103,21 +104,21 @@ internal partial class Module1
 	}
 	
 	/// <summary>
-	/// The order matters. The exit callback runs first, then _cexit runs only if gs is set. After
-	/// that the startup state is reset and gs is cleared, so _cexit runs at most once and
-	/// IsInitializationPending can report pending again. Always returns 0.
+	/// The order matters. The exit callback runs first, then _cexit runs only if CRuntimeStarted is
+	/// set. After that the startup state is reset and CRuntimeStarted is cleared, so _cexit runs at
+	/// most once and IsInitializationPending can report pending again. Always returns 0.
 	/// </summary>
 	internal unsafe static int OnProcessExitCleanup(void* cookie)
 	{
 		Module1._exit_callback();
-		Module1.gm = false;
-		if (Module1.gs)
+		Module1.InitializedPerProcess = false;
+		if (Module1.CRuntimeStarted)
 		{
 			Module1._cexit();
 			Module1.__native_startup_state = __enative_startup_state.__uninitialized;
-			Module1.gs = false;
+			Module1.CRuntimeStarted = false;
 		}
-		Module1.go = false;
+		Module1.InitializedNative = false;
 		return 0;
 	}
 	
@@ -125,18 +126,18 @@ internal partial class Module1
 	[System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
 	internal static void OnDomainUnload(object source, EventArgs arguments)
 	{
-		if (Module1.ge != 0)
+		if (Module1.Initialized != 0)
 		{
-			bool flag = System.Threading.Interlocked.Exchange(ref Module1.fu, 1) == 0;
+			bool flag = System.Threading.Interlocked.Exchange(ref Module1.ExitStarted, 1) == 0;
 			if (flag)
 			{
-				// The decrement happens before the app exit callback so that only the caller that
-				// takes gp to zero runs asx. The callback itself runs in every case.
-				bool flag2 = System.Threading.Interlocked.Decrement(ref Module1.gp) == 0;
+				// The decrement happens before the app exit callback so that only the caller that takes
+				// DomainCount to zero runs UninitializeModule. The callback itself runs in every case.
+				bool flag2 = System.Threading.Interlocked.Decrement(ref Module1.DomainCount) == 0;
 				Module1._app_exit_callback();
 				if (flag2)
 				{
-					Module1.asx();
+					Module1.UninitializeModule();
 				}
 			}
 		}
@@ -147,21 +148,21 @@ internal partial class Module1
 	{
 		try
 		{
-			bool flag = System.Threading.Interlocked.Decrement(ref Module1.gp) == 0;
+			bool flag = System.Threading.Interlocked.Decrement(ref Module1.DomainCount) == 0;
 			Module1.InvokeAppExitCallback();
 			bool flag2 = flag;
 			if (flag2)
 			{
-				Module1.asx();
+				Module1.UninitializeModule();
 			}
 		}
 		catch (Exception ex)
 		{
-			Module1.blg(innerException, ex);
+			Module1.ThrowNestedModuleLoadException(innerException, ex);
 		}
 		catch
 		{
-			Module1.blg(innerException, null);
+			Module1.ThrowNestedModuleLoadException(innerException, null);
 		}
 	}
 	
@@ -173,15 +174,15 @@ internal partial class Module1
 	[System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
 	internal unsafe static void InitializeModule(c.LanguageSupport* cliMain)
 	{
-		// This stays false until gp has been incremented, so a failure before that point must not
-		// call CleanupAfterFailure.
+		// This stays false until DomainCount has been incremented, so a failure before that point must
+		// not call CleanupAfterFailure.
 		bool flag = false;
 		System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
 			HandleBlock* @object = (HandleBlock*)cliMain;
 			// GetHandleMessage reports whichever text was stored last. A later stage that stores
-			// its own message changes what ble receives on failure.
+			// its own message changes what ThrowModuleLoadException receives on failure.
 			string message = "The C++ module failed to load.\n";
 			Module1.SetHandleMessage(@object, message);
 			System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
@@ -190,10 +191,10 @@ internal partial class Module1
 			}
 			finally
 			{
-				System.Threading.Interlocked.Increment(ref Module1.gp);
+				System.Threading.Interlocked.Increment(ref Module1.DomainCount);
 				flag = true;
 			}
-			Module1.asu(cliMain);
+			Module1.InitializeLanguageSupport(cliMain);
 		}
 		catch (Exception ex)
 		{
@@ -202,7 +203,7 @@ internal partial class Module1
 			{
 				Module1.CleanupAfterFailure(cliMain, ex);
 			}
-			Module1.ble(Module1.GetHandleMessage((HandleBlock*)cliMain), ex);
+			Module1.ThrowModuleLoadException(Module1.GetHandleMessage((HandleBlock*)cliMain), ex);
 		}
 		catch
 		{
@@ -211,7 +212,7 @@ internal partial class Module1
 			{
 				Module1.CleanupAfterFailure(cliMain, null);
 			}
-			Module1.ble(Module1.GetHandleMessage((HandleBlock*)cliMain), null);
+			Module1.ThrowModuleLoadException(Module1.GetHandleMessage((HandleBlock*)cliMain), null);
 		}
 	}
 	
@@ -279,11 +280,11 @@ internal partial class Module1
 	
 	internal unsafe static System.ValueType GetLockHandle()
 	{
-		bool flag = Module1.hs != null;
+		bool flag = Module1.LockHandle != null;
 		System.ValueType result;
 		if (flag)
 		{
-			System.IntPtr value = new System.IntPtr(Module1.hs);
+			System.IntPtr value = new System.IntPtr(Module1.LockHandle);
 			result = (System.ValueType)System.Runtime.InteropServices.GCHandle.FromIntPtr(value);
 		}
 		else
@@ -297,24 +298,24 @@ internal partial class Module1
 	
 	internal static bool IsLockCreated()
 	{
-		return Module1.atr() != null;
+		return Module1.GetLockObject() != null;
 	}
 	
 	
 	/// <summary>
-	/// The first reference creates the lock and sets ht to 0 before the increment, so the count
-	/// starts at 1.
+	/// The first reference creates the lock and sets LockReferenceCount to 0 before the increment, so
+	/// the count starts at 1.
 	/// </summary>
 	internal unsafe static void AddLockReference()
 	{
 		if (!Module1.IsLockCreated())
 		{
 			object lockObject = new object();
-			Module1.hs = null;
-			Module1.atq(lockObject);
-			Module1.ht = 0;
+			Module1.LockHandle = null;
+			Module1.SetLockObject(lockObject);
+			Module1.LockReferenceCount = 0;
 		}
-		Module1.ht = Module1.ht + 1;
+		Module1.LockReferenceCount = Module1.LockReferenceCount + 1;
 	}
 	
 	
@@ -328,7 +329,7 @@ internal partial class Module1
 		bool flag2 = Module1.IsLockCreated();
 		if (flag2)
 		{
-			System.Threading.Monitor.Enter(Module1.atr());
+			System.Threading.Monitor.Enter(Module1.GetLockObject());
 			flag = true;
 		}
 		return flag;
@@ -341,7 +342,7 @@ internal partial class Module1
 		bool flag2 = Module1.IsLockCreated();
 		if (flag2)
 		{
-			System.Threading.Monitor.Exit(Module1.atr());
+			System.Threading.Monitor.Exit(Module1.GetLockObject());
 			flag = true;
 		}
 		return flag;
@@ -356,15 +357,16 @@ internal partial class Module1
 	
 	
 	/// <summary>
-	/// ats runs when the count returns to zero. Each call must match an earlier AddLockReference.
+	/// FreeLockObject runs when the count returns to zero. Each call must match an earlier
+	/// AddLockReference.
 	/// </summary>
 	internal static void ReleaseLockReference()
 	{
-		Module1.ht = Module1.ht - 1;
-		bool flag = Module1.ht == 0;
+		Module1.LockReferenceCount = Module1.LockReferenceCount - 1;
+		bool flag = Module1.LockReferenceCount == 0;
 		if (flag)
 		{
-			Module1.ats();
+			Module1.FreeLockObject();
 		}
 	}
 	
@@ -381,9 +383,9 @@ internal partial class Module1
 		if (flag)
 		{
 			System.IntPtr intPtr = System.Runtime.InteropServices.Marshal.AllocHGlobal(128);
-			Module1.hq = (delegate*<void>*)_encode_pointer(intPtr.ToPointer());
-			Module1.hr = Module1.hq;
-			Module1.hp = 32u;
+			Module1.__onexitbegin_m = (delegate*<void>*)_encode_pointer(intPtr.ToPointer());
+			Module1.__onexitend_m = Module1.__onexitbegin_m;
+			Module1.__exit_list_size = 32u;
 			result = 1;
 		}
 		return result;
@@ -988,7 +990,8 @@ internal partial class Module1
 	
 	
 	/// <summary>
-	/// The gauge pointer is kept at offset 4; the OK, Cancel and Apply buttons go to OnDialogCommand1..3.
+	/// The gauge pointer is kept at offset 4; the OK, Cancel and Apply buttons go to
+	/// OnDialogCommand1..3.
 	/// </summary>
 	internal unsafe static USBProgrammerDialogBase* ConstructUSBProgrammerDialogBase(USBProgrammerDialogBase* pthis, wxWindowBase* parent)
 	{

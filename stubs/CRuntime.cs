@@ -20,12 +20,12 @@ internal enum __enative_startup_state { __uninitialized, __initializing, __initi
 
 internal partial class Module1
 {
-	internal static bool gm, go, gs, fz;
-	internal static int ge, fu, gp, ht;
-	internal static c.Progress.State gc, gh, gk, fx;
-	internal unsafe static void* hs;
-	internal static uint hp;
-	internal unsafe static void* hq, hr, __onexitbegin_app_domain, __onexitend_app_domain;
+	internal static bool InitializedPerProcess, InitializedNative, CRuntimeStarted, Loaded;
+	internal static int Initialized, ExitStarted, DomainCount, LockReferenceCount;
+	internal static c.Progress.State SecondState, FirstState, ThirdState, FourthState;
+	internal unsafe static void* LockHandle;
+	internal static uint __exit_list_size;
+	internal unsafe static void* __onexitbegin_m, __onexitend_m, __onexitbegin_app_domain, __onexitend_app_domain;
 	internal static uint __exit_list_size_app_domain;
 	internal static uint __native_dllmain_reason = uint.MaxValue, __native_vcclrit_reason = uint.MaxValue;
 	internal static __enative_startup_state __native_startup_state;
@@ -94,7 +94,7 @@ internal partial class Module1
 	/// <summary>
 	/// The module has per-process initializers.
 	/// </summary>
-	internal static bool asd()
+	internal static bool HasPerProcessInitializers()
 	{
 		return true;
 	}
@@ -102,7 +102,7 @@ internal partial class Module1
 	/// <summary>
 	/// The module has native initializers.
 	/// </summary>
-	internal static bool ase()
+	internal static bool HasNativeInitializers()
 	{
 		return true;
 	}
@@ -110,25 +110,25 @@ internal partial class Module1
 	/// <summary>
 	/// Default-domain initialization: the per-process and native stages run once each.
 	/// </summary>
-	internal unsafe static void asg()
+	internal unsafe static void RunDefaultDomainInitializers()
 	{
 		while (Module1.IsInitializationPending())
 		{
 			Module1.DoNothing(null);
-			if (!Module1.gm)
+			if (!Module1.InitializedPerProcess)
 			{
-				Module1.gm = true;
+				Module1.InitializedPerProcess = true;
 			}
 			else
 			{
 				Module1.__native_startup_state = __enative_startup_state.__initialized;
-				Module1.go = true;
-				Module1.gs = true;
+				Module1.InitializedNative = true;
+				Module1.CRuntimeStarted = true;
 			}
 		}
 	}
 
-	internal unsafe static void asu(c.LanguageSupport* cliMain)
+	internal unsafe static void InitializeLanguageSupport(c.LanguageSupport* cliMain)
 	{
 		if (!Module1.IsSafeForManagedCode())
 		{
@@ -142,46 +142,46 @@ internal partial class Module1
 			((delegate*<void>)Module1.ResolveMethodPointer((delegate*<void*>)initializer.Method.MetadataToken))();
 		}
 		Module1.RegisterUnloadEvents(cliMain);
-		Module1.ge = 1;
+		Module1.Initialized = 1;
 	}
 
-	internal unsafe static void asx()
+	internal unsafe static void UninitializeModule()
 	{
 		Module1.OnProcessExitCleanup(null);
 	}
 
-	internal unsafe static void atq(object lockObject)
+	internal unsafe static void SetLockObject(object lockObject)
 	{
-		Module1.hs = GCHandle.ToIntPtr(GCHandle.Alloc(lockObject)).ToPointer();
+		Module1.LockHandle = GCHandle.ToIntPtr(GCHandle.Alloc(lockObject)).ToPointer();
 	}
 
-	internal static object atr()
+	internal static object GetLockObject()
 	{
 		object handle = Module1.GetLockHandle();
 		return handle == null ? null : ((GCHandle)handle).Target;
 	}
 
-	internal unsafe static void ats()
+	internal unsafe static void FreeLockObject()
 	{
 		object handle = Module1.GetLockHandle();
 		if (handle != null)
 		{
 			((GCHandle)handle).Free();
-			Module1.hs = null;
+			Module1.LockHandle = null;
 		}
 	}
 
-	internal static void ble(string message, Exception innerException)
+	internal static void ThrowModuleLoadException(string message, Exception innerException)
 	{
 		throw new InvalidOperationException(message, innerException);
 	}
 
-	internal static void blg(Exception innerException, Exception nestedException)
+	internal static void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException)
 	{
 		throw new InvalidOperationException(innerException == null ? null : innerException.Message, nestedException);
 	}
 
-	internal static void blh(EventHandler handler)
+	internal static void RegisterUnloadHandler(EventHandler handler)
 	{
 		AppDomain.CurrentDomain.DomainUnload += handler;
 		AppDomain.CurrentDomain.ProcessExit += handler;
@@ -194,7 +194,7 @@ internal partial class Module1
 
 	internal unsafe static void _exit_callback()
 	{
-		Module1.RunExitList(ref Module1.hq, ref Module1.hr);
+		Module1.RunExitList(ref Module1.__onexitbegin_m, ref Module1.__onexitend_m);
 	}
 
 	/// <summary>

@@ -10,24 +10,24 @@ public unsafe class ModuleTests
 	public void ModuleLoadRunsTheInitializersAndReportsAFailedStage()
 	{
 		int before = Module1.wxEVT_SCREEN_PROGRAM;
-		Module1.fu = 1;
-		Module1.fz = true;
+		Module1.ExitStarted = 1;
+		Module1.Loaded = true;
 		int block;
 		c.LanguageSupport* cliMain = Module1.ConstructLanguageSupport((c.LanguageSupport*)&block);
 		Module1.InitializeModule(cliMain);
 		Assert.NotEqual(before, Module1.wxEVT_SCREEN_PROGRAM);
-		Assert.Equal(0, Module1.fu);
-		Assert.False(Module1.fz);
-		Assert.Equal(1, Module1.ge);
+		Assert.Equal(0, Module1.ExitStarted);
+		Assert.False(Module1.Loaded);
+		Assert.Equal(1, Module1.Initialized);
 		Assert.Equal("The C++ module failed to load during registration for the unload events.\n", Module1.GetHandleMessage((HandleBlock*)cliMain));
 
-		int references = Module1.gp;
+		int references = Module1.DomainCount;
 		Module1.__native_dllmain_reason = 1;
 		try
 		{
 			Exception failure = Assert.Throws<InvalidOperationException>(() => Module1.InitializeModule(cliMain));
 			Assert.Equal("The C++ module failed to load.\n", failure.Message);
-			Assert.Equal(references, Module1.gp);
+			Assert.Equal(references, Module1.DomainCount);
 		}
 		finally
 		{
@@ -39,41 +39,41 @@ public unsafe class ModuleTests
 	[Fact]
 	public void ModuleUnloadRunsOnceAndTheLastReferenceCleansUp()
 	{
-		Module1.ge = 0;
-		Module1.gp = 1;
+		Module1.Initialized = 0;
+		Module1.DomainCount = 1;
 		Module1.OnDomainUnload(null, EventArgs.Empty);
-		Assert.Equal(1, Module1.gp);
+		Assert.Equal(1, Module1.DomainCount);
 
-		Module1.ge = 1;
-		Module1.fu = 0;
-		Module1.gm = true;
+		Module1.Initialized = 1;
+		Module1.ExitStarted = 0;
+		Module1.InitializedPerProcess = true;
 		Module1.OnDomainUnload(null, EventArgs.Empty);
-		Assert.Equal(0, Module1.gp);
-		Assert.Equal(1, Module1.fu);
-		Assert.False(Module1.gm);
+		Assert.Equal(0, Module1.DomainCount);
+		Assert.Equal(1, Module1.ExitStarted);
+		Assert.False(Module1.InitializedPerProcess);
 		Module1.OnDomainUnload(null, EventArgs.Empty);
-		Assert.Equal(0, Module1.gp);
+		Assert.Equal(0, Module1.DomainCount);
 
 		Module1.__native_startup_state = __enative_startup_state.__initialized;
-		Module1.gs = false;
+		Module1.CRuntimeStarted = false;
 		Module1.OnProcessExitCleanup(null);
 		Assert.Equal(__enative_startup_state.__initialized, Module1.__native_startup_state);
-		Module1.gs = true;
+		Module1.CRuntimeStarted = true;
 		Module1.OnProcessExitCleanup(null);
 		Assert.Equal(__enative_startup_state.__uninitialized, Module1.__native_startup_state);
-		Assert.False(Module1.gs);
+		Assert.False(Module1.CRuntimeStarted);
 	}
 
 	[Fact]
 	public void ExitListsHoldTheLockUntilTheyAreFreed()
 	{
-		Module1.ats();
-		Module1.ht = 0;
+		Module1.FreeLockObject();
+		Module1.LockReferenceCount = 0;
 		Assert.Equal(1, Module1._initatexit_m());
 		Assert.Equal(1, Module1._initatexit_app_domain());
-		Assert.Equal(32u, Module1.hp);
+		Assert.Equal(32u, Module1.__exit_list_size);
 		Assert.Equal(32u, Module1.__exit_list_size_app_domain);
-		Assert.True(Module1.hq != null && Module1.hq == Module1.hr);
+		Assert.True(Module1.__onexitbegin_m != null && Module1.__onexitbegin_m == Module1.__onexitend_m);
 		Module1.AddLockReference();
 		Assert.True(Module1.EnterLock());
 		Assert.True(Module1.ExitLock());
@@ -81,7 +81,7 @@ public unsafe class ModuleTests
 		Module1._exit_callback();
 		Assert.True(Module1.IsLockCreated());
 		Module1._app_exit_callback();
-		Assert.Equal(0, Module1.ht);
+		Assert.Equal(0, Module1.LockReferenceCount);
 		Assert.False(Module1.IsLockCreated());
 		Assert.False(Module1.EnterLock());
 	}
