@@ -192,7 +192,7 @@ internal partial class Module1
                 global::System.Int32 _Size = (global::System.Int32)(((byte*)rightLast - (byte*)rightFirst) / 56);
                 if (_Size == 0)
                 {
-                    Module1.bkm(target);
+                    Module1.ClearAttributes(target);
                 }
                 else
                 {
@@ -200,11 +200,11 @@ internal partial class Module1
                     global::XML_Attrib* _Oldlast = *targetLast;
                     global::System.Int32 _Oldsize = (global::System.Int32)(((byte*)_Oldlast - (byte*)_First) / 56);
                     // If the source fits in the existing elements, it is copied over them. The
-                    // surplus tail goes to bfl, and last is moved to first + size * 56.
+                    // surplus tail goes to DestroyAttribRange, and last is moved to first + size * 56.
                     if ((global::System.UInt32)_Size <= (global::System.UInt32)_Oldsize)
                     {
                         global::XML_Attrib* _Newlast = Module1.CopyAttribRange(rightFirst, rightLast, _First, default, default, default);
-                        Module1.bfl(target, _Newlast, *targetLast);
+                        Module1.DestroyAttribRange(target, _Newlast, *targetLast);
                         *targetLast = (global::XML_Attrib*)((byte*)*targetFirst + _Size * 56);
                     }
                     else
@@ -220,29 +220,29 @@ internal partial class Module1
                         {
                             _Capacity = (global::System.Int32)(((byte*)*targetEnd - (byte*)_First) / 56);
                         }
-                        // If the source fits in the capacity, the first _Oldsize elements are
-                        // copied over, and bku receives the rest for the space past the old last.
-                        // For example, with old size 2 and new size 5, 2 elements are copied and 3
-                        // go to bku.
+                        // If the source fits in the capacity, the first _Oldsize elements are copied
+                        // over, and ConstructAttribRange receives the rest for the space past the old
+                        // last. For example, with old size 2 and new size 5, 2 elements are copied and
+                        // 3 go to ConstructAttribRange.
                         if ((global::System.UInt32)_Size <= (global::System.UInt32)_Capacity)
                         {
                             global::XML_Attrib* _Mid = (global::XML_Attrib*)((byte*)rightFirst + _Oldsize * 56);
                             Module1.CopyAttribRange(rightFirst, _Mid, _First, default, default, default);
-                            *targetLast = Module1.bku(target, _Mid, rightLast, *targetLast);
+                            *targetLast = Module1.ConstructAttribRange(target, _Mid, rightLast, *targetLast);
                         }
                         else
                         {
                             // If the source is larger than the capacity, the old elements go to
-                            // bfl and the buffer is deleted before bfb is asked for _Size
-                            // elements.
+                            // DestroyAttribRange and the buffer is deleted before AllocateAttributes is
+                            // asked for _Size elements.
                             if (_First != null)
                             {
-                                Module1.bfl(target, _First, _Oldlast);
+                                Module1.DestroyAttribRange(target, _First, _Oldlast);
                                 Module1.delete((void*)*targetFirst);
                             }
                             if (Module1.AllocateAttributes(target, (global::System.UInt32)_Size))
                             {
-                                *targetLast = Module1.bku(target, rightFirst, rightLast, *targetFirst);
+                                *targetLast = Module1.ConstructAttribRange(target, rightFirst, rightLast, *targetFirst);
                             }
                         }
                     }
@@ -283,7 +283,7 @@ internal partial class Module1
                 global::System.Int32 _Size = (global::System.Int32)(((byte*)rightLast - (byte*)rightFirst) / 108);
                 if (_Size == 0)
                 {
-                    Module1.bkk(target);
+                    Module1.ClearTags(target);
                 }
                 else
                 {
@@ -291,15 +291,15 @@ internal partial class Module1
                     global::XML_Tag* _Oldlast = *targetLast;
                     global::System.Int32 _Oldsize = (global::System.Int32)(((byte*)_Oldlast - (byte*)_First) / 108);
                     // For example, old size 4 and new size 3: three tags are copied over, and the
-                    // fourth is passed to bef before last shrinks.
+                    // fourth is passed to DestroyTag before last shrinks.
                     if ((global::System.UInt32)_Size <= (global::System.UInt32)_Oldsize)
                     {
                         global::XML_Tag* _Newlast = Module1.CopyTagRange(rightFirst, rightLast, _First);
                         global::XML_Tag* _Stop = *targetLast;
-                        // Every tag from the new end up to the old last is passed to bef.
+                        // Every tag from the new end up to the old last is passed to DestroyTag.
                         for (global::XML_Tag* tag = _Newlast; tag != _Stop; tag = (global::XML_Tag*)((byte*)tag + 108))
                         {
-                            Module1.bef(tag);
+                            Module1.DestroyTag(tag);
                         }
                         *targetLast = (global::XML_Tag*)((byte*)*targetFirst + _Size * 108);
                     }
@@ -318,22 +318,22 @@ internal partial class Module1
                         {
                             global::XML_Tag* _Mid = (global::XML_Tag*)((byte*)rightFirst + _Oldsize * 108);
                             Module1.CopyTagRange(rightFirst, _Mid, _First);
-                            *targetLast = Module1.bks(target, _Mid, rightLast, *targetLast);
+                            *targetLast = Module1.ConstructTagRange(target, _Mid, rightLast, *targetLast);
                         }
                         else
                         {
                             if (_First != null)
                             {
-                                // Every old tag is passed to bef before the buffer is deleted.
+                                // Every old tag is passed to DestroyTag before the buffer is deleted.
                                 for (global::XML_Tag* tag = _First; tag != _Oldlast; tag = (global::XML_Tag*)((byte*)tag + 108))
                                 {
-                                    Module1.bef(tag);
+                                    Module1.DestroyTag(tag);
                                 }
                                 Module1.delete((void*)*targetFirst);
                             }
                             if (Module1.AllocateTags(target, (global::System.UInt32)_Size))
                             {
-                                *targetLast = Module1.bks(target, rightFirst, rightLast, *targetFirst);
+                                *targetLast = Module1.ConstructTagRange(target, rightFirst, rightLast, *targetFirst);
                             }
                         }
                     }
@@ -422,13 +422,13 @@ internal partial class Module1
             {
                 if (_Ptr != null)
                 {
-                    Module1.bde(_Ptr, _Val);
+                    Module1.CopyConstructTag(_Ptr, _Val);
                 }
                 constructed = true;
             }
             finally
             {
-                // _Ptr is freed only when the bde call throws.
+                // _Ptr is freed only when the CopyConstructTag call throws.
                 if (!constructed)
                 {
                     Module1.delete((void*)_Ptr_base, _Ptr_oldval);

@@ -1150,9 +1150,9 @@ internal partial class Module1
 			bool flag2 = 4294967295u < _Capacity;
 			if (flag2)
 			{
-				Module1.bfe();
+				Module1.ThrowBytesTooLong();
 			}
-			byte* value = Module1.bfg((ChunkHandle*)((byte*)pthis + 8), _Capacity);
+			byte* value = Module1.NewBytes((ChunkHandle*)((byte*)pthis + 8), _Capacity);
 			*(int*)((byte*)pthis + 12) = (int)value;
 			*(int*)((byte*)pthis + 16) = (int)value;
 			*(int*)((byte*)pthis + 20) = (int)(value + (int)_Capacity);
@@ -1204,9 +1204,9 @@ internal partial class Module1
 			bool flag2 = 39768215u < _Capacity;
 			if (flag2)
 			{
-				Module1.bfi();
+				Module1.ThrowTagsTooLong();
 			}
-			XML_Tag* value = Module1.bfk((ElementRef*)((byte*)pthis + 8), _Capacity);
+			XML_Tag* value = Module1.NewTags((ElementRef*)((byte*)pthis + 8), _Capacity);
 			*(int*)((byte*)pthis + 12) = (int)value;
 			*(int*)((byte*)pthis + 16) = (int)value;
 			*(int*)((byte*)pthis + 20) = (int)_Capacity * 108 + (int)value;
@@ -1233,7 +1233,7 @@ internal partial class Module1
 			{
 				do
 				{
-					Module1.bef(ptr2);
+					Module1.DestroyTag(ptr2);
 					ptr2 = (XML_Tag*)((byte*)ptr2 + 108);
 				}
 				while (ptr2 != ptr);
@@ -1265,9 +1265,9 @@ internal partial class Module1
 			bool flag2 = 76695844u < _Capacity;
 			if (flag2)
 			{
-				Module1.bfn();
+				Module1.ThrowAttributesTooLong();
 			}
-			XML_Attrib* value = Module1.bfp((ValueBox*)((byte*)pthis + 8), _Capacity);
+			XML_Attrib* value = Module1.NewAttributes((ValueBox*)((byte*)pthis + 8), _Capacity);
 			*(int*)((byte*)pthis + 12) = (int)value;
 			*(int*)((byte*)pthis + 16) = (int)value;
 			*(int*)((byte*)pthis + 20) = (int)_Capacity * 56 + (int)value;
@@ -1284,7 +1284,7 @@ internal partial class Module1
 	
 	
 	/// <summary>
-	/// Runs bef on each tag in the range but frees no memory.
+	/// Runs DestroyTag on each tag in the range but frees no memory.
 	/// </summary>
 	internal unsafe static void DestroyTagRange(TagVector* pthis, XML_Tag* _First, XML_Tag* _Last)
 	{
@@ -1294,7 +1294,7 @@ internal partial class Module1
 		{
 			do
 			{
-				Module1.bef(ptr);
+				Module1.DestroyTag(ptr);
 				ptr = (XML_Tag*)((byte*)ptr + 108);
 			}
 			while (ptr != _Last);
@@ -1318,19 +1318,19 @@ internal partial class Module1
 	/// The allocators of the byte, tag and attribute vectors take n elements of 1, 108 or 56 bytes
 	/// from new; FreeBytes, FreeTags and FreeAttributes give them back.
 	/// </summary>
-	internal unsafe static byte* bfg(ChunkHandle* pthis, uint _Count)
+	internal unsafe static byte* NewBytes(ChunkHandle* pthis, uint _Count)
 	{
 		return (byte*)Module1.@new(_Count);
 	}
 	
 	
-	internal unsafe static XML_Tag* bfk(ElementRef* pthis, uint _Count)
+	internal unsafe static XML_Tag* NewTags(ElementRef* pthis, uint _Count)
 	{
 		return (XML_Tag*)Module1.@new(_Count * 108u);
 	}
 	
 	
-	internal unsafe static XML_Attrib* bfp(ValueBox* pthis, uint _Count)
+	internal unsafe static XML_Attrib* NewAttributes(ValueBox* pthis, uint _Count)
 	{
 		return (XML_Attrib*)Module1.@new(_Count * 56u);
 	}
@@ -1340,19 +1340,19 @@ internal partial class Module1
 	/// The length errors that AllocateBytes, AllocateTags and AllocateAttributes raise past their
 	/// limits.
 	/// </summary>
-	internal static void bfe()
+	internal static void ThrowBytesTooLong()
 	{
 		throw new InvalidOperationException("vector<T> too long");
 	}
 	
 	
-	internal static void bfi()
+	internal static void ThrowTagsTooLong()
 	{
 		throw new InvalidOperationException("vector<T> too long");
 	}
 	
 	
-	internal static void bfn()
+	internal static void ThrowAttributesTooLong()
 	{
 		throw new InvalidOperationException("vector<T> too long");
 	}
@@ -1361,7 +1361,7 @@ internal partial class Module1
 	/// <summary>
 	/// Copy-constructs a tag in raw memory: its name, then empty vectors that CopyTag fills.
 	/// </summary>
-	internal unsafe static XML_Tag* bde(XML_Tag* pthis, XML_Tag* _Right)
+	internal unsafe static XML_Tag* CopyConstructTag(XML_Tag* pthis, XML_Tag* _Right)
 	{
 		Module1.blj((Storage*)pthis, Module1.bll((Storage*)_Right));
 		Module1.AllocateAttributes((AttribVector*)((byte*)pthis + 60), 0u);
@@ -1373,11 +1373,11 @@ internal partial class Module1
 	/// <summary>
 	/// Destroys a tag: its child tags, its attributes with their buffer, and its name.
 	/// </summary>
-	internal unsafe static void bef(XML_Tag* pthis)
+	internal unsafe static void DestroyTag(XML_Tag* pthis)
 	{
 		Module1.DestroyTags((TagVector*)((byte*)pthis + 84));
 		AttribVector* attributes = (AttribVector*)((byte*)pthis + 60);
-		Module1.bfl(attributes, *(XML_Attrib**)((byte*)attributes + 12), *(XML_Attrib**)((byte*)attributes + 16));
+		Module1.DestroyAttribRange(attributes, *(XML_Attrib**)((byte*)attributes + 12), *(XML_Attrib**)((byte*)attributes + 16));
 		Module1.delete((void*)*(int*)((byte*)attributes + 12));
 		Module1.DestroyStorage((Storage*)pthis);
 	}
@@ -1386,7 +1386,7 @@ internal partial class Module1
 	/// <summary>
 	/// Constructs copies of [_First, _Last) in the raw memory at _Dest and returns their end.
 	/// </summary>
-	internal unsafe static XML_Tag* bks(TagVector* pthis, XML_Tag* _First, XML_Tag* _Last, XML_Tag* _Dest)
+	internal unsafe static XML_Tag* ConstructTagRange(TagVector* pthis, XML_Tag* _First, XML_Tag* _Last, XML_Tag* _Dest)
 	{
 		for (; _First != _Last; _First = (XML_Tag*)((byte*)_First + 108))
 		{
@@ -1397,7 +1397,7 @@ internal partial class Module1
 	}
 	
 	
-	internal unsafe static XML_Attrib* bku(AttribVector* pthis, XML_Attrib* _First, XML_Attrib* _Last, XML_Attrib* _Dest)
+	internal unsafe static XML_Attrib* ConstructAttribRange(AttribVector* pthis, XML_Attrib* _First, XML_Attrib* _Last, XML_Attrib* _Dest)
 	{
 		for (; _First != _Last; _First = (XML_Attrib*)((byte*)_First + 56))
 		{
@@ -1412,7 +1412,7 @@ internal partial class Module1
 	/// <summary>
 	/// Destroys both strings of each attribute in the range but frees no buffer.
 	/// </summary>
-	internal unsafe static void bfl(AttribVector* pthis, XML_Attrib* _First, XML_Attrib* _Last)
+	internal unsafe static void DestroyAttribRange(AttribVector* pthis, XML_Attrib* _First, XML_Attrib* _Last)
 	{
 		for (; _First != _Last; _First = (XML_Attrib*)((byte*)_First + 56))
 		{
@@ -1425,21 +1425,21 @@ internal partial class Module1
 	/// <summary>
 	/// The clears destroy the elements and set last back to first, keeping the buffer.
 	/// </summary>
-	internal unsafe static void bkk(TagVector* pthis)
+	internal unsafe static void ClearTags(TagVector* pthis)
 	{
 		Module1.DestroyTagRange(pthis, *(XML_Tag**)((byte*)pthis + 12), *(XML_Tag**)((byte*)pthis + 16));
 		*(int*)((byte*)pthis + 16) = *(int*)((byte*)pthis + 12);
 	}
 	
 	
-	internal unsafe static void bkm(AttribVector* pthis)
+	internal unsafe static void ClearAttributes(AttribVector* pthis)
 	{
-		Module1.bfl(pthis, *(XML_Attrib**)((byte*)pthis + 12), *(XML_Attrib**)((byte*)pthis + 16));
+		Module1.DestroyAttribRange(pthis, *(XML_Attrib**)((byte*)pthis + 12), *(XML_Attrib**)((byte*)pthis + 16));
 		*(int*)((byte*)pthis + 16) = *(int*)((byte*)pthis + 12);
 	}
 	
 	
-	internal unsafe static void bhn(std.ed* pthis)
+	internal unsafe static void ClearBytes(std.ed* pthis)
 	{
 		*(int*)((byte*)pthis + 16) = *(int*)((byte*)pthis + 12);
 	}
@@ -1566,10 +1566,10 @@ internal partial class Module1
 			uint num2 = (uint)*(int*)((byte*)_Right + 12);
 			uint num3 = num - num2;
 			bool flag2 = num3 == 0u;
-			// An empty source goes to bhn instead of copying zero bytes.
+			// An empty source goes to ClearBytes instead of copying zero bytes.
 			if (flag2)
 			{
-				Module1.bhn(pthis);
+				Module1.ClearBytes(pthis);
 			}
 			else
 			{
