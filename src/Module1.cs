@@ -274,7 +274,7 @@ internal partial class Module1
 	
 	internal unsafe static sbyte* GetErrorMessage(std.logic_error* pthis)
 	{
-		return Module1.bll((Storage*)((byte*)pthis + 12));
+		return Module1.GetStorageText((Storage*)((byte*)pthis + 12));
 	}
 	
 	
@@ -850,7 +850,7 @@ internal partial class Module1
 	
 	internal unsafe static bool TagNameEquals(XML_Tag* pthis, Storage* name)
 	{
-		return Module1.chu((Storage*)pthis, name) == 0;
+		return Module1.CompareStorage((Storage*)pthis, name) == 0;
 	}
 	
 	
@@ -1363,7 +1363,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static XML_Tag* CopyConstructTag(XML_Tag* pthis, XML_Tag* _Right)
 	{
-		Module1.blj((Storage*)pthis, Module1.bll((Storage*)_Right));
+		Module1.ConstructStorage((Storage*)pthis, Module1.GetStorageText((Storage*)_Right));
 		Module1.AllocateAttributes((AttribVector*)((byte*)pthis + 60), 0u);
 		Module1.AllocateTags((TagVector*)((byte*)pthis + 84), 0u);
 		return Module1.CopyTag(pthis, _Right);
@@ -1401,8 +1401,8 @@ internal partial class Module1
 	{
 		for (; _First != _Last; _First = (XML_Attrib*)((byte*)_First + 56))
 		{
-			Module1.blj((Storage*)_Dest, Module1.bll((Storage*)_First));
-			Module1.blj((Storage*)((byte*)_Dest + 28), Module1.bll((Storage*)((byte*)_First + 28)));
+			Module1.ConstructStorage((Storage*)_Dest, Module1.GetStorageText((Storage*)_First));
+			Module1.ConstructStorage((Storage*)((byte*)_Dest + 28), Module1.GetStorageText((Storage*)((byte*)_First + 28)));
 			_Dest = (XML_Attrib*)((byte*)_Dest + 56);
 		}
 		return _Dest;
@@ -1659,7 +1659,7 @@ internal partial class Module1
 	
 	internal unsafe static Device* InitDevice(Device* pthis, sbyte* i_path)
 	{
-		Module1.blj((Storage*)pthis, (sbyte*)i_path);
+		Module1.ConstructStorage((Storage*)pthis, (sbyte*)i_path);
 		return pthis;
 	}
 	
@@ -1682,7 +1682,7 @@ internal partial class Module1
 			*(sbyte*)pthis = 0;
 		}
 		*(sbyte*)pthis = 0;
-		*(int*)((byte*)pthis + 8) = (int)Module1.CreateFileA(Module1.bll((Storage*)device), 1073741824u, 3u, null, 3u, 0u, null);
+		*(int*)((byte*)pthis + 8) = (int)Module1.CreateFileA(Module1.GetStorageText((Storage*)device), 1073741824u, 3u, null, 3u, 0u, null);
 		uint lastError = Module1.GetLastError();
 		*(int*)((byte*)pthis + 80) = (int)lastError;
 		bool result;
@@ -1693,7 +1693,7 @@ internal partial class Module1
 		}
 		else
 		{
-			*(int*)((byte*)pthis + 4) = (int)Module1.CreateFileA(Module1.bll((Storage*)device), 2147483648u, 3u, null, 3u, 0u, null);
+			*(int*)((byte*)pthis + 4) = (int)Module1.CreateFileA(Module1.GetStorageText((Storage*)device), 2147483648u, 3u, null, 3u, 0u, null);
 			uint lastError2 = Module1.GetLastError();
 			*(int*)((byte*)pthis + 80) = (int)lastError2;
 			// The open flag is set only when both opens report no error.

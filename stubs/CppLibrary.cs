@@ -20,7 +20,7 @@ internal partial class Module1
 
 	public static unsafe partial std.Storage* AssignStorage(std.Storage* storage, std.Storage* source)
 	{
-		return Module1.AssignStorage(storage, Module1.bll(source));
+		return Module1.AssignStorage(storage, Module1.GetStorageText(source));
 	}
 
 	public static unsafe partial void DestroyStorage(std.Storage* storage)
@@ -32,20 +32,20 @@ internal partial class Module1
 	/// <summary>
 	/// Constructs the string in raw memory from a NUL-terminated text.
 	/// </summary>
-	internal unsafe static std.Storage* blj(std.Storage* storage, sbyte* text)
+	internal unsafe static std.Storage* ConstructStorage(std.Storage* storage, sbyte* text)
 	{
 		*(sbyte**)storage = null;
 		return Module1.AssignStorage(storage, text);
 	}
 
-	internal unsafe static sbyte* bll(std.Storage* storage)
+	internal unsafe static sbyte* GetStorageText(std.Storage* storage)
 	{
 		return *(sbyte**)storage;
 	}
 
-	internal unsafe static int chu(std.Storage* left, std.Storage* right)
+	internal unsafe static int CompareStorage(std.Storage* left, std.Storage* right)
 	{
-		return string.CompareOrdinal(new string(Module1.bll(left)), new string(Module1.bll(right)));
+		return string.CompareOrdinal(new string(Module1.GetStorageText(left)), new string(Module1.GetStorageText(right)));
 	}
 
 	public static unsafe partial int SetFlags(std.ios_base* iosBase, int flags)

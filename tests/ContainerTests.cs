@@ -7,7 +7,7 @@ public unsafe class ContainerTests
 {
 	private static sbyte* Text(string text) => (sbyte*)Marshal.StringToHGlobalAnsi(text);
 
-	private static string Read(void* storage) => new string(Module1.bll((Storage*)storage));
+	private static string Read(void* storage) => new string(Module1.GetStorageText((Storage*)storage));
 
 	private static T* Block<T>() where T : unmanaged => (T*)Module1.@new(24u);
 
@@ -27,8 +27,8 @@ public unsafe class ContainerTests
 		for (int i = 0; i < pairs.Length; i += 2)
 		{
 			byte* last = (byte*)*(int*)((byte*)vector + 16);
-			Module1.blj((Storage*)last, Text(pairs[i]));
-			Module1.blj((Storage*)(last + 28), Text(pairs[i + 1]));
+			Module1.ConstructStorage((Storage*)last, Text(pairs[i]));
+			Module1.ConstructStorage((Storage*)(last + 28), Text(pairs[i + 1]));
 			*(int*)((byte*)vector + 16) += 56;
 		}
 		return vector;
@@ -44,7 +44,7 @@ public unsafe class ContainerTests
 		foreach (string name in names)
 		{
 			byte* last = (byte*)*(int*)((byte*)vector + 16);
-			Module1.blj((Storage*)last, Text(name));
+			Module1.ConstructStorage((Storage*)last, Text(name));
 			Module1.AllocateAttributes((AttribVector*)(last + 60), 0u);
 			Module1.AllocateTags((TagVector*)(last + 84), 0u);
 			*(int*)((byte*)vector + 16) += 108;
@@ -163,7 +163,7 @@ public unsafe class ContainerTests
 	public void ErrorsCarryTheirMessages()
 	{
 		logic_error error;
-		Module1.blj((Storage*)((byte*)&error + 12), Text("bad length"));
+		Module1.ConstructStorage((Storage*)((byte*)&error + 12), Text("bad length"));
 		Assert.Equal("bad length", new string(Module1.GetErrorMessage(&error)));
 		Exception failure = Assert.Throws<InvalidOperationException>(() => Module1.AllocateTags(Block<TagVector>(), 39768216u));
 		Assert.Equal("vector<T> too long", failure.Message);
