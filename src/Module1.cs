@@ -452,26 +452,26 @@ internal partial class Module1
 	
 	internal unsafe static wxString* AssignString(wxString* pthis, wxString* rhs)
 	{
-		Module1.bzw((wxStringBase*)pthis, (wxStringBase*)rhs);
+		Module1.AssignStringBase((wxStringBase*)pthis, (wxStringBase*)rhs);
 		return pthis;
 	}
 	
 	
 	internal unsafe static void DestroyObjectListNode(wxObjectListNode* pthis)
 	{
-		Module1.buq((wxNodeBase*)pthis);
+		Module1.DestroyNodeBase((wxNodeBase*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyStringListNode(wxStringListNode* pthis)
 	{
-		Module1.buq((wxNodeBase*)pthis);
+		Module1.DestroyNodeBase((wxNodeBase*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyStringList(wxStringList* pthis)
 	{
-		Module1.bwy((wxListBase*)pthis);
+		Module1.DestroyListBase((wxListBase*)pthis);
 	}
 	
 	
@@ -488,169 +488,169 @@ internal partial class Module1
 	
 	internal unsafe static void DestroyImageHandlerListNode(wxwxGDIImageHandlerListNode* pthis)
 	{
-		Module1.buq((wxNodeBase*)pthis);
+		Module1.DestroyNodeBase((wxNodeBase*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyImageHandlerList(wxGDIImageHandlerList* pthis)
 	{
-		Module1.bwy((wxListBase*)pthis);
+		Module1.DestroyListBase((wxListBase*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyNotifyEvent(wxNotifyEvent* pthis)
 	{
-		Module1.auz((wxCommandEvent*)pthis);
+		Module1.DestroyCommandEvent((wxCommandEvent*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyScrollEvent(wxScrollEvent* pthis)
 	{
-		Module1.auz((wxCommandEvent*)pthis);
+		Module1.DestroyCommandEvent((wxCommandEvent*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyChildFocusEvent(wxChildFocusEvent* pthis)
 	{
-		Module1.auz((wxCommandEvent*)pthis);
+		Module1.DestroyCommandEvent((wxCommandEvent*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyWindowCreateEvent(wxWindowCreateEvent* pthis)
 	{
-		Module1.auz((wxCommandEvent*)pthis);
+		Module1.DestroyCommandEvent((wxCommandEvent*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyWindowDestroyEvent(wxWindowDestroyEvent* pthis)
 	{
-		Module1.auz((wxCommandEvent*)pthis);
+		Module1.DestroyCommandEvent((wxCommandEvent*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyClipboardTextEvent(wxClipboardTextEvent* pthis)
 	{
-		Module1.auz((wxCommandEvent*)pthis);
+		Module1.DestroyCommandEvent((wxCommandEvent*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyContextMenuEvent(wxContextMenuEvent* pthis)
 	{
-		Module1.auz((wxCommandEvent*)pthis);
+		Module1.DestroyCommandEvent((wxCommandEvent*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyModuleListNode(wxwxModuleListNode* pthis)
 	{
-		Module1.buq((wxNodeBase*)pthis);
+		Module1.DestroyNodeBase((wxNodeBase*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyModuleList(wxModuleList* pthis)
 	{
-		Module1.bwy((wxListBase*)pthis);
+		Module1.DestroyListBase((wxListBase*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyWindowListNode(wxWindowListNode* pthis)
 	{
-		Module1.buq((wxNodeBase*)pthis);
+		Module1.DestroyNodeBase((wxNodeBase*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyWindowList(wxWindowList* pthis)
 	{
-		Module1.bwy((wxListBase*)pthis);
+		Module1.DestroyListBase((wxListBase*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyTopLevelWindow(wxTopLevelWindow* pthis)
 	{
-		Module1.bxj((wxTopLevelWindowMSW*)pthis);
+		Module1.DestroyTopLevelWindowMSW((wxTopLevelWindowMSW*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyButtonBase(wxButtonBase* pthis)
 	{
-		Module1.byi((wxControl*)pthis);
+		Module1.DestroyControl((wxControl*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyMenuListNode(wxwxMenuListNode* pthis)
 	{
-		Module1.buq((wxNodeBase*)pthis);
+		Module1.DestroyNodeBase((wxNodeBase*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyMenuList(wxMenuList* pthis)
 	{
-		Module1.bwy((wxListBase*)pthis);
+		Module1.DestroyListBase((wxListBase*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyMenuItemListNode(wxwxMenuItemListNode* pthis)
 	{
-		Module1.buq((wxNodeBase*)pthis);
+		Module1.DestroyNodeBase((wxNodeBase*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyMenuItemList(wxMenuItemList* pthis)
 	{
-		Module1.bwy((wxListBase*)pthis);
+		Module1.DestroyListBase((wxListBase*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyMenuInfoListNode(wxwxMenuInfoListNode* pthis)
 	{
-		Module1.buq((wxNodeBase*)pthis);
+		Module1.DestroyNodeBase((wxNodeBase*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyMenuInfoList(wxMenuInfoList* pthis)
 	{
-		Module1.bwy((wxListBase*)pthis);
+		Module1.DestroyListBase((wxListBase*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyStaticTextBase(wxStaticTextBase* pthis)
 	{
-		Module1.byi((wxControl*)pthis);
+		Module1.DestroyControl((wxControl*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyStaticText(wxStaticText* pthis)
 	{
-		Module1.byi((wxControl*)pthis);
+		Module1.DestroyControl((wxControl*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyToolBarToolsListNode(wxwxToolBarToolsListNode* pthis)
 	{
-		Module1.buq((wxNodeBase*)pthis);
+		Module1.DestroyNodeBase((wxNodeBase*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyToolBarToolsList(wxToolBarToolsList* pthis)
 	{
-		Module1.bwy((wxListBase*)pthis);
+		Module1.DestroyListBase((wxListBase*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroySizerItemListNode(wxwxSizerItemListNode* pthis)
 	{
-		Module1.buq((wxNodeBase*)pthis);
+		Module1.DestroyNodeBase((wxNodeBase*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroySizerItemList(wxSizerItemList* pthis)
 	{
-		Module1.bwy((wxListBase*)pthis);
+		Module1.DestroyListBase((wxListBase*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyIntArray(wxArrayInt* pthis)
 	{
-		Module1.bww((wxBaseArrayInt*)pthis);
+		Module1.DestroyBaseArrayInt((wxBaseArrayInt*)pthis);
 	}
 	
 	
@@ -663,7 +663,7 @@ internal partial class Module1
 		EventCallback func2 = func;
 		wxObject* userData2 = userData;
 		wxEvtHandler* eventSink2 = eventSink;
-		Module1.bao(pthis2, winid, -1, eventType, func2, userData2, eventSink2);
+		Module1.Connect(pthis2, winid, -1, eventType, func2, userData2, eventSink2);
 	}
 	
 	
@@ -676,7 +676,7 @@ internal partial class Module1
 		EventCallback func2 = func;
 		wxObject* userData2 = userData;
 		wxEvtHandler* eventSink2 = eventSink;
-		Module1.bao(pthis2, -1, -1, eventType, func2, userData2, eventSink2);
+		Module1.Connect(pthis2, -1, -1, eventType, func2, userData2, eventSink2);
 	}
 	
 	
@@ -694,13 +694,13 @@ internal partial class Module1
 	
 	internal unsafe static void DestroyStaticLineBase(wxStaticLineBase* pthis)
 	{
-		Module1.byi((wxControl*)pthis);
+		Module1.DestroyControl((wxControl*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyStaticLine(wxStaticLine* pthis)
 	{
-		Module1.byi((wxControl*)pthis);
+		Module1.DestroyControl((wxControl*)pthis);
 	}
 	
 	
@@ -712,19 +712,19 @@ internal partial class Module1
 	
 	internal unsafe static void DestroyAcceleratorArray(wxAcceleratorArray* pthis)
 	{
-		Module1.bot((wxBaseArrayPtrVoid*)pthis);
+		Module1.DestroyBaseArrayPtrVoid((wxBaseArrayPtrVoid*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyCheckBoxBase(wxCheckBoxBase* pthis)
 	{
-		Module1.byi((wxControl*)pthis);
+		Module1.DestroyControl((wxControl*)pthis);
 	}
 	
 	
 	internal unsafe static void DestroyCheckBox(wxCheckBox* pthis)
 	{
-		Module1.byi((wxControl*)pthis);
+		Module1.DestroyControl((wxControl*)pthis);
 	}
 	
 	
@@ -837,14 +837,14 @@ internal partial class Module1
 		{
 			count = 0u;
 		}
-		Module1.cka((wxStringBase*)pthis, count, psz, count);
+		Module1.AssignChars((wxStringBase*)pthis, count, psz, count);
 		return pthis;
 	}
 	
 	
 	internal unsafe static bool StringDiffers(wxString* s1, char* s2)
 	{
-		return Module1.cip(s1, s2) != 0;
+		return Module1.CompareString(s1, s2) != 0;
 	}
 	
 	
@@ -856,13 +856,13 @@ internal partial class Module1
 	
 	internal unsafe static void OnQuit(MainFrame* pthis, wxCommandEvent* @event)
 	{
-		Module1.cjc((wxWindowBase*)pthis, true);
+		Module1.Close((wxWindowBase*)pthis, true);
 	}
 	
 	
 	internal unsafe static void DestroyApp(App* pthis)
 	{
-		Module1.cke((wxApp*)pthis);
+		Module1.DestroyWxApp((wxApp*)pthis);
 	}
 	
 	
@@ -1530,7 +1530,7 @@ internal partial class Module1
 	
 	internal unsafe static void DestroyGauge(wxGauge95* pthis)
 	{
-		Module1.ckv((wxGaugeBase*)pthis);
+		Module1.DestroyGaugeBase((wxGaugeBase*)pthis);
 	}
 	
 	

@@ -108,7 +108,7 @@ internal partial class Module1
 	/// <summary>
 	/// wxEvtHandler::Connect: records the binding in the handler's dynamic event table.
 	/// </summary>
-	internal unsafe static void bao(wxEvtHandler* pthis, int id, int lastId, int eventType, EventCallback func, wxObject* userData, wxEvtHandler* eventSink)
+	internal unsafe static void Connect(wxEvtHandler* pthis, int id, int lastId, int eventType, EventCallback func, wxObject* userData, wxEvtHandler* eventSink)
 	{
 		Module1.FindWindow(pthis).Bindings.Add((id, lastId, eventType, func, (int)userData, (int)eventSink));
 	}
@@ -161,7 +161,7 @@ internal partial class Module1
 	/// <summary>
 	/// wxWindowBase::Close: a window whose close event no handler takes is destroyed.
 	/// </summary>
-	internal unsafe static bool cjc(wxWindowBase* pthis, bool force)
+	internal unsafe static bool Close(wxWindowBase* pthis, bool force)
 	{
 		if (!Module1.SendEvent((wxEvtHandler*)pthis, Module1.wxEVT_CLOSE_WINDOW, 0, 0, 0))
 		{
@@ -266,7 +266,7 @@ internal partial class Module1
 			int id = line == null ? wxID_CANCEL : int.Parse(line);
 			if (modal == null && line == null)
 			{
-				Module1.cjc((wxWindowBase*)top.Window, true);
+				Module1.Close((wxWindowBase*)top.Window, true);
 			}
 			else if (modal == null)
 			{
@@ -309,7 +309,7 @@ internal partial class Module1
 	/// <summary>
 	/// wxApp's destructor: frees the arguments.
 	/// </summary>
-	internal unsafe static void cke(wxApp* pthis)
+	internal unsafe static void DestroyWxApp(wxApp* pthis)
 	{
 		sbyte** argv = *(sbyte***)((byte*)pthis + 4);
 		for (int i = 0; i < *(int*)pthis; i++)
@@ -323,17 +323,17 @@ internal partial class Module1
 	/// <summary>
 	/// The destructors of the top-level window, the control and the gauge drop the window's state.
 	/// </summary>
-	internal unsafe static void bxj(wxTopLevelWindowMSW* pthis)
+	internal unsafe static void DestroyTopLevelWindowMSW(wxTopLevelWindowMSW* pthis)
 	{
 		Module1.ReleaseWindow(pthis);
 	}
 
-	internal unsafe static void byi(wxControl* pthis)
+	internal unsafe static void DestroyControl(wxControl* pthis)
 	{
 		Module1.ReleaseWindow(pthis);
 	}
 
-	internal unsafe static void ckv(wxGaugeBase* pthis)
+	internal unsafe static void DestroyGaugeBase(wxGaugeBase* pthis)
 	{
 		Module1.ReleaseWindow(pthis);
 	}
@@ -341,20 +341,20 @@ internal partial class Module1
 	/// <summary>
 	/// The destructors of command events, list nodes, lists and arrays: the stand-in holds nothing for them.
 	/// </summary>
-	internal unsafe static void auz(wxCommandEvent* pthis) { }
+	internal unsafe static void DestroyCommandEvent(wxCommandEvent* pthis) { }
 
-	internal unsafe static void buq(wxNodeBase* pthis) { }
+	internal unsafe static void DestroyNodeBase(wxNodeBase* pthis) { }
 
-	internal unsafe static void bwy(wxListBase* pthis) { }
+	internal unsafe static void DestroyListBase(wxListBase* pthis) { }
 
-	internal unsafe static void bww(wxBaseArrayInt* pthis) { }
+	internal unsafe static void DestroyBaseArrayInt(wxBaseArrayInt* pthis) { }
 
-	internal unsafe static void bot(wxBaseArrayPtrVoid* pthis) { }
+	internal unsafe static void DestroyBaseArrayPtrVoid(wxBaseArrayPtrVoid* pthis) { }
 
 	/// <summary>
 	/// wxString assignment: shares the data and counts the new reference (never on a count of -1).
 	/// </summary>
-	internal unsafe static wxStringBase* bzw(wxStringBase* pthis, wxStringBase* source)
+	internal unsafe static wxStringBase* AssignStringBase(wxStringBase* pthis, wxStringBase* source)
 	{
 		if (*(int*)pthis != *(int*)source)
 		{
@@ -373,7 +373,7 @@ internal partial class Module1
 	/// Assigns count characters into new data of the given length, after the 12-byte header (refs,
 	/// length, allocated), allocated so that free releases it.
 	/// </summary>
-	internal unsafe static wxStringBase* cka(wxStringBase* pthis, uint length, char* psz, uint count)
+	internal unsafe static wxStringBase* AssignChars(wxStringBase* pthis, uint length, char* psz, uint count)
 	{
 		int* header = (int*)Module1.@new(12u + (length + 1u) * 2u);
 		header[0] = 1;
@@ -386,7 +386,7 @@ internal partial class Module1
 		return pthis;
 	}
 
-	internal unsafe static int cip(wxString* pthis, char* text)
+	internal unsafe static int CompareString(wxString* pthis, char* text)
 	{
 		return string.CompareOrdinal(new string(*(char**)pthis), new string(text));
 	}
