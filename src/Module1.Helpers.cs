@@ -56,7 +56,7 @@ internal partial class Module1
         /// </summary>
         internal static unsafe void HandleTimerEvent(global::USBProgrammerDialog* dialog, global::wxTimerEvent* timerEvent)
         {
-            Module1.biz(dialog);
+            Module1.PollDevice(dialog);
         }
 
 

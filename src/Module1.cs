@@ -879,22 +879,22 @@ internal partial class Module1
 	
 	internal unsafe static void OnActionCommand(MainFrame* pthis, wxCommandEvent* @event)
 	{
-		Module1.beg(pthis);
+		Module1.RunUSBProgrammerDialog(pthis);
 	}
 	
 	
 	internal unsafe static void OnStartCommand(MainFrame* pthis, wxCommandEvent* @event)
 	{
-		Module1.bed(pthis, false, false);
+		Module1.ShowScreenProgrammer(pthis, false, false);
 	}
 	
 	
 	/// <summary>
-	/// This differs from OnStartCommand only in the third argument passed to bed.
+	/// This differs from OnStartCommand only in the third argument passed to ShowScreenProgrammer.
 	/// </summary>
 	internal unsafe static void OnStartAlternateCommand(MainFrame* pthis, wxCommandEvent* @event)
 	{
-		Module1.bed(pthis, false, true);
+		Module1.ShowScreenProgrammer(pthis, false, true);
 	}
 	
 	
@@ -1043,7 +1043,7 @@ internal partial class Module1
 	/// The Action command: the USB programmer dialog, shown modally with its timer running, and
 	/// destroyed when it ends.
 	/// </summary>
-	internal unsafe static void beg(MainFrame* pthis)
+	internal unsafe static void RunUSBProgrammerDialog(MainFrame* pthis)
 	{
 		USBProgrammerDialog dialog;
 		Module1.ConstructUSBProgrammerDialog(&dialog, (wxWindowBase*)pthis);
@@ -1058,7 +1058,7 @@ internal partial class Module1
 	/// and is opened on the transfer. Once it opens, the timer stops and the dialog ends with wxID_OK;
 	/// until then the gauge advances by one.
 	/// </summary>
-	internal unsafe static void biz(USBProgrammerDialog* pthis)
+	internal unsafe static void PollDevice(USBProgrammerDialog* pthis)
 	{
 		std.fe* devices = (std.fe*)((byte*)pthis + 16);
 		Device* device = Module1.InitDevice((Device*)Module1.@new((uint)sizeof(Device)), *(sbyte**)(*(int*)((byte*)Module1.wxTheApp + 4) + 4));
@@ -1085,7 +1085,7 @@ internal partial class Module1
 	/// Start and Start alternate: shows the ScreenProgrammer and sends it the screen program command
 	/// event with the two flags as its int and extra long.
 	/// </summary>
-	internal unsafe static void bed(MainFrame* pthis, bool flag, bool alternate)
+	internal unsafe static void ShowScreenProgrammer(MainFrame* pthis, bool flag, bool alternate)
 	{
 		ScreenProgrammer* screen = *(ScreenProgrammer**)((byte*)pthis + 4);
 		Module1.Show((wxWindowBase*)screen);
