@@ -56,22 +56,22 @@ internal partial class Module1
 	
 	internal static void ResetFirstState()
 	{
-		Module1.FirstState = c.Progress.State.Unknown;
+		Module1.FirstState = CrtImplementationDetails.Progress.State.Unknown;
 	}
 	
 	internal static void ResetSecondState()
 	{
-		Module1.SecondState = c.Progress.State.Unknown;
+		Module1.SecondState = CrtImplementationDetails.Progress.State.Unknown;
 	}
 	
 	internal static void ResetThirdState()
 	{
-		Module1.ThirdState = c.Progress.State.Unknown;
+		Module1.ThirdState = CrtImplementationDetails.Progress.State.Unknown;
 	}
 	
 	internal static void ResetFourthState()
 	{
-		Module1.FourthState = c.Progress.State.Unknown;
+		Module1.FourthState = CrtImplementationDetails.Progress.State.Unknown;
 	}
 	
 	
@@ -79,7 +79,7 @@ internal partial class Module1
 	/// The message is stored before RunDefaultDomainInitializers runs, so a failure in
 	/// RunDefaultDomainInitializers is reported with this stage's text.
 	/// </summary>
-	internal unsafe static void InitializeDefaultDomain(c.LanguageSupport* cliMain)
+	internal unsafe static void InitializeDefaultDomain(CrtImplementationDetails.LanguageSupport* cliMain)
 	{
 		HandleBlock* @object = (HandleBlock*)cliMain;
 		string message = "The C++ module failed to load while attempting to initialize the default appdomain.\n";
@@ -90,7 +90,7 @@ internal partial class Module1
 	/// <summary>
 	/// Registers OnDomainUnload, with the message set first so a failure names this stage.
 	/// </summary>
-	internal unsafe static void RegisterUnloadEvents(c.LanguageSupport* cliMain)
+	internal unsafe static void RegisterUnloadEvents(CrtImplementationDetails.LanguageSupport* cliMain)
 	{
 		HandleBlock* @object = (HandleBlock*)cliMain;
 		string message = "The C++ module failed to load during registration for the unload events.\n";
@@ -144,7 +144,7 @@ internal partial class Module1
 	}
 	
 	[System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
-	internal unsafe static void CleanupAfterFailure(c.LanguageSupport* cliMain, Exception innerException)
+	internal unsafe static void CleanupAfterFailure(CrtImplementationDetails.LanguageSupport* cliMain, Exception innerException)
 	{
 		try
 		{
@@ -172,7 +172,7 @@ internal partial class Module1
 	/// was really taken.
 	/// </summary>
 	[System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
-	internal unsafe static void InitializeModule(c.LanguageSupport* cliMain)
+	internal unsafe static void InitializeModule(CrtImplementationDetails.LanguageSupport* cliMain)
 	{
 		// This stays false until DomainCount has been incremented, so a failure before that point must
 		// not call CleanupAfterFailure.
@@ -217,14 +217,14 @@ internal partial class Module1
 	}
 	
 	
-	internal unsafe static c.LanguageSupport* ConstructLanguageSupport(c.LanguageSupport* pthis)
+	internal unsafe static CrtImplementationDetails.LanguageSupport* ConstructLanguageSupport(CrtImplementationDetails.LanguageSupport* pthis)
 	{
 		Module1.AllocHandle((HandleBlock*)pthis);
 		return pthis;
 	}
 	
 	
-	internal unsafe static void DestroyLanguageSupport(c.LanguageSupport* pthis)
+	internal unsafe static void DestroyLanguageSupport(CrtImplementationDetails.LanguageSupport* pthis)
 	{
 		Module1.FreeHandle((HandleBlock*)pthis);
 	}
@@ -412,7 +412,7 @@ internal partial class Module1
 	
 	internal static ModuleHandle GetThisModuleHandle()
 	{
-		return typeof(c.ThisModule).Module.ModuleHandle;
+		return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
 	}
 	
 	
@@ -912,7 +912,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int Main(string[] args)
 	{
-		c.LanguageSupport languageSupport;
+		CrtImplementationDetails.LanguageSupport languageSupport;
 		Module1.InitializeModule(Module1.ConstructLanguageSupport(&languageSupport));
 		Module1.DestroyLanguageSupport(&languageSupport);
 		return Module1.WinMain(null, null, (sbyte*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(string.Join(" ", args)), 1);
@@ -1060,7 +1060,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void PollDevice(USBProgrammerDialog* pthis)
 	{
-		std.fe* devices = (std.fe*)((byte*)pthis + 16);
+		std.DeviceVector* devices = (std.DeviceVector*)((byte*)pthis + 16);
 		Device* device = Module1.InitDevice((Device*)Module1.@new((uint)sizeof(Device)), *(sbyte**)(*(int*)((byte*)Module1.wxTheApp + 4) + 4));
 		Device** first = *(Device***)((byte*)devices + 12);
 		Device** last = *(Device***)((byte*)devices + 16);
@@ -1098,7 +1098,7 @@ internal partial class Module1
 	/// one the other iterator uses, goes to _invalid_parameter_noinfo before the positions are
 	/// compared.
 	/// </summary>
-	internal unsafe static bool IteratorsDiffer(std.ei* pthis, std.ei* _Right)
+	internal unsafe static bool IteratorsDiffer(std.CheckedIterator* pthis, std.CheckedIterator* _Right)
 	{
 		uint num = (uint)*(int*)pthis;
 		bool flag = num == 0u || num != (uint)*(int*)_Right;
@@ -1134,7 +1134,7 @@ internal partial class Module1
 	/// leaves an empty vector and returns false. On success last equals begin, which gives a size
 	/// of 0 with the requested capacity.
 	/// </summary>
-	internal unsafe static bool AllocateBytes(std.ed* pthis, uint _Capacity)
+	internal unsafe static bool AllocateBytes(std.ByteVector* pthis, uint _Capacity)
 	{
 		*(int*)((byte*)pthis + 12) = 0;
 		*(int*)((byte*)pthis + 16) = 0;
@@ -1165,7 +1165,7 @@ internal partial class Module1
 	/// <summary>
 	/// A zero count writes nothing, but the return value is still _Ptr + _Count.
 	/// </summary>
-	internal unsafe static byte* FillBytes(std.ed* pthis, byte* _Ptr, uint _Count, byte* _Val)
+	internal unsafe static byte* FillBytes(std.ByteVector* pthis, byte* _Ptr, uint _Count, byte* _Val)
 	{
 		uint num = _Count;
 		byte* ptr = _Ptr;
@@ -1439,7 +1439,7 @@ internal partial class Module1
 	}
 	
 	
-	internal unsafe static void ClearBytes(std.ed* pthis)
+	internal unsafe static void ClearBytes(std.ByteVector* pthis)
 	{
 		*(int*)((byte*)pthis + 16) = *(int*)((byte*)pthis + 12);
 	}
@@ -1449,7 +1449,7 @@ internal partial class Module1
 	/// memmove_s allows overlapping ranges. The return value is the end of the written range, and a
 	/// zero count copies nothing.
 	/// </summary>
-	internal unsafe static byte* MoveBytes(std.ed* pthis, byte* _First, byte* _Last, byte* _Ptr)
+	internal unsafe static byte* MoveBytes(std.ByteVector* pthis, byte* _First, byte* _Last, byte* _Ptr)
 	{
 		uint num = (uint)((int)_Last - (int)_First);
 		byte* result = (int)num + _Ptr;
@@ -1556,7 +1556,7 @@ internal partial class Module1
 	/// appended. Otherwise the buffer is freed and reallocated. For example, size 4, capacity 10
 	/// and source 7: four bytes are overwritten and three are appended.
 	/// </summary>
-	internal unsafe static std.ed* AssignBytes(std.ed* pthis, std.ed* _Right)
+	internal unsafe static std.ByteVector* AssignBytes(std.ByteVector* pthis, std.ByteVector* _Right)
 	{
 		// Self-assignment does nothing.
 		bool flag = pthis != _Right;
@@ -1634,7 +1634,7 @@ internal partial class Module1
 	}
 	
 	
-	internal unsafe static byte* CopyBytesTo(std.ed* pthis, byte* _First, byte* _Last, byte* _Ptr)
+	internal unsafe static byte* CopyBytesTo(std.ByteVector* pthis, byte* _First, byte* _Last, byte* _Ptr)
 	{
 		uint num = (uint)((int)_Last - (int)_First);
 		byte* num2 = (int)num + _Ptr;
@@ -1710,7 +1710,7 @@ internal partial class Module1
 	}
 	
 	
-	internal unsafe static Device** FillDevicePointers(std.fe* pthis, Device** _Ptr, uint _Count, Device** _Val)
+	internal unsafe static Device** FillDevicePointers(std.DeviceVector* pthis, Device** _Ptr, uint _Count, Device** _Val)
 	{
 		Device** ptr = _Ptr;
 		uint num = _Count;
@@ -1739,7 +1739,7 @@ internal partial class Module1
 	/// The shift turns the byte span into a count of 4-byte pointers. For example, 12 bytes give 3
 	/// pointers, and 12 bytes are moved.
 	/// </summary>
-	internal unsafe static Device** CopyDevicePointers(std.fe* pthis, Device** _First, Device** _Last, Device** _Ptr)
+	internal unsafe static Device** CopyDevicePointers(std.DeviceVector* pthis, Device** _First, Device** _Last, Device** _Ptr)
 	{
 		int num = (int)((int)_Last - (int)_First >> 2);
 		int num2 = num * 4;

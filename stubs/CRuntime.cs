@@ -4,7 +4,7 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-namespace c
+namespace CrtImplementationDetails
 {
 	[NativeCppClass] [StructLayout(LayoutKind.Sequential, Size = 4)] internal unsafe struct LanguageSupport { }
 	[NativeCppClass] internal unsafe struct ThisModule { }
@@ -22,7 +22,7 @@ internal partial class Module1
 {
 	internal static bool InitializedPerProcess, InitializedNative, CRuntimeStarted, Loaded;
 	internal static int Initialized, ExitStarted, DomainCount, LockReferenceCount;
-	internal static c.Progress.State SecondState, FirstState, ThirdState, FourthState;
+	internal static CrtImplementationDetails.Progress.State SecondState, FirstState, ThirdState, FourthState;
 	internal unsafe static void* LockHandle;
 	internal static uint __exit_list_size;
 	internal unsafe static void* __onexitbegin_m, __onexitend_m, __onexitbegin_app_domain, __onexitend_app_domain;
@@ -128,7 +128,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void InitializeLanguageSupport(c.LanguageSupport* cliMain)
+	internal unsafe static void InitializeLanguageSupport(CrtImplementationDetails.LanguageSupport* cliMain)
 	{
 		if (!Module1.IsSafeForManagedCode())
 		{

@@ -91,8 +91,8 @@ public unsafe class ContainerTests
 	[Fact]
 	public void ByteBufferAssignsInEachCase()
 	{
-		ed* target = Block<ed>();
-		ed* source = Block<ed>();
+		ByteVector* target = Block<ByteVector>();
+		ByteVector* source = Block<ByteVector>();
 		Assert.False(Module1.AllocateBytes(target, 0u));
 		Assert.True(Module1.AllocateBytes(target, 10u));
 		Module1.AllocateBytes(source, 12u);

@@ -13,7 +13,7 @@ public unsafe class ModuleTests
 		Module1.ExitStarted = 1;
 		Module1.Loaded = true;
 		int block;
-		c.LanguageSupport* cliMain = Module1.ConstructLanguageSupport((c.LanguageSupport*)&block);
+		CrtImplementationDetails.LanguageSupport* cliMain = Module1.ConstructLanguageSupport((CrtImplementationDetails.LanguageSupport*)&block);
 		Module1.InitializeModule(cliMain);
 		Assert.NotEqual(before, Module1.wxEVT_SCREEN_PROGRAM);
 		Assert.Equal(0, Module1.ExitStarted);

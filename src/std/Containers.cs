@@ -6,8 +6,8 @@ namespace std
 	[NativeCppClass] [StructLayout(LayoutKind.Sequential, Size = 28)] internal unsafe struct Storage { }
 	[NativeCppClass] [StructLayout(LayoutKind.Sequential, Size = 24)] internal unsafe struct TagVector { }
 	[NativeCppClass] [StructLayout(LayoutKind.Sequential, Size = 24)] internal unsafe struct AttribVector { }
-	[NativeCppClass] [StructLayout(LayoutKind.Sequential, Size = 24)] internal unsafe struct ed { }
-	[NativeCppClass] [StructLayout(LayoutKind.Sequential, Size = 24)] internal unsafe struct fe { }
+	[NativeCppClass] [StructLayout(LayoutKind.Sequential, Size = 24)] internal unsafe struct ByteVector { }
+	[NativeCppClass] [StructLayout(LayoutKind.Sequential, Size = 24)] internal unsafe struct DeviceVector { }
 	[NativeCppClass] internal unsafe struct AuxContainerHolder { }
 	[NativeCppClass] internal unsafe struct _Aux_cont { }
 	[NativeCppClass] internal unsafe struct ChunkTable { }
@@ -16,7 +16,7 @@ namespace std
 	{
 		[NativeCppClass] internal unsafe struct _Node { }
 	}
-	[NativeCppClass] internal unsafe struct ei { }
+	[NativeCppClass] internal unsafe struct CheckedIterator { }
 	[NativeCppClass] internal unsafe struct el { }
 	[NativeCppClass] internal unsafe struct en { }
 	[NativeCppClass] internal unsafe struct ep { }
