@@ -45,8 +45,8 @@ internal partial class Module1
                 
                 // The storage inside the object is destroyed before its memory is deleted, because
                 // afterwards the storage would sit in freed memory.
-                Module1.DestroyStorage((global::std.Storage*)((global::System.UInt32*)__temp_arg));
-                Module1.delete((void*)((global::usb_phx.Device*)__temp_arg));
+                Module1.DestroyStorage((global::std.Storage*)__temp_arg);
+                Module1.delete((void*)__temp_arg);
             }
         }
 
@@ -87,8 +87,8 @@ internal partial class Module1
         /// </summary>
         internal static unsafe global::std.ios_base* ApplyIosBase(global::std.ios_base* _Iosbase)
         {
-            Module1.SetFlags((global::std.ios_base*)_Iosbase, (global::System.Int32)1);
-            return (global::std.ios_base*)_Iosbase;
+            Module1.SetFlags(_Iosbase, 1);
+            return _Iosbase;
         }
 
 

@@ -128,8 +128,7 @@ internal partial class Module1
 	{
 		if (Module1.Initialized != 0)
 		{
-			bool flag = System.Threading.Interlocked.Exchange(ref Module1.ExitStarted, 1) == 0;
-			if (flag)
+			if (System.Threading.Interlocked.Exchange(ref Module1.ExitStarted, 1) == 0)
 			{
 				// The decrement happens before the app exit callback so that only the caller that takes
 				// DomainCount to zero runs UninitializeModule. The callback itself runs in every case.
@@ -150,8 +149,7 @@ internal partial class Module1
 		{
 			bool flag = System.Threading.Interlocked.Decrement(ref Module1.DomainCount) == 0;
 			Module1.InvokeAppExitCallback();
-			bool flag2 = flag;
-			if (flag2)
+			if (flag)
 			{
 				Module1.UninitializeModule();
 			}
@@ -198,8 +196,7 @@ internal partial class Module1
 		}
 		catch (Exception ex)
 		{
-			bool flag2 = flag;
-			if (flag2)
+			if (flag)
 			{
 				Module1.CleanupAfterFailure(cliMain, ex);
 			}
@@ -207,8 +204,7 @@ internal partial class Module1
 		}
 		catch
 		{
-			bool flag3 = flag;
-			if (flag3)
+			if (flag)
 			{
 				Module1.CleanupAfterFailure(cliMain, null);
 			}
@@ -280,9 +276,8 @@ internal partial class Module1
 	
 	internal unsafe static System.ValueType GetLockHandle()
 	{
-		bool flag = Module1.LockHandle != null;
 		System.ValueType result;
-		if (flag)
+		if (Module1.LockHandle != null)
 		{
 			System.IntPtr value = new System.IntPtr(Module1.LockHandle);
 			result = (System.ValueType)System.Runtime.InteropServices.GCHandle.FromIntPtr(value);
@@ -326,8 +321,7 @@ internal partial class Module1
 	internal static bool EnterLock()
 	{
 		bool flag = false;
-		bool flag2 = Module1.IsLockCreated();
-		if (flag2)
+		if (Module1.IsLockCreated())
 		{
 			System.Threading.Monitor.Enter(Module1.GetLockObject());
 			flag = true;
@@ -339,8 +333,7 @@ internal partial class Module1
 	internal static bool ExitLock()
 	{
 		bool flag = false;
-		bool flag2 = Module1.IsLockCreated();
-		if (flag2)
+		if (Module1.IsLockCreated())
 		{
 			System.Threading.Monitor.Exit(Module1.GetLockObject());
 			flag = true;
@@ -363,8 +356,7 @@ internal partial class Module1
 	internal static void ReleaseLockReference()
 	{
 		Module1.LockReferenceCount = Module1.LockReferenceCount - 1;
-		bool flag = Module1.LockReferenceCount == 0;
-		if (flag)
+		if (Module1.LockReferenceCount == 0)
 		{
 			Module1.FreeLockObject();
 		}
@@ -377,10 +369,8 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int _initatexit_m()
 	{
-		bool @bool = true;
 		int result = 0;
-		bool flag = Module1.EnsureLock() == @bool;
-		if (flag)
+		if (Module1.EnsureLock())
 		{
 			System.IntPtr intPtr = System.Runtime.InteropServices.Marshal.AllocHGlobal(128);
 			Module1.__onexitbegin_m = (delegate*<void>*)_encode_pointer(intPtr.ToPointer());
@@ -397,9 +387,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int _initatexit_app_domain()
 	{
-		bool flag = true;
-		bool flag2 = Module1.EnsureLock() == flag;
-		if (flag2)
+		if (Module1.EnsureLock())
 		{
 			System.IntPtr intPtr = System.Runtime.InteropServices.Marshal.AllocHGlobal(128);
 			Module1.__onexitbegin_app_domain = (delegate*<void>*)_encode_pointer(intPtr.ToPointer());
@@ -437,12 +425,10 @@ internal partial class Module1
 	internal unsafe static void ReleaseStringData(wxString* pthis)
 	{
 		wxStringData* ptr = (wxStringData*)(*(int*)pthis - 12);
-		bool flag = *(int*)ptr != -1;
-		if (flag)
+		if (*(int*)ptr != -1)
 		{
 			int num = (*(int*)ptr)--;
-			bool flag2 = num == 1;
-			if (flag2)
+			if (num == 1)
 			{
 				Module1.free(ptr);
 			}
@@ -659,11 +645,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void Connect(wxEvtHandler* pthis, int winid, int eventType, EventCallback func, wxObject* userData, wxEvtHandler* eventSink)
 	{
-		wxEvtHandler* pthis2 = pthis;
-		EventCallback func2 = func;
-		wxObject* userData2 = userData;
-		wxEvtHandler* eventSink2 = eventSink;
-		Module1.Connect(pthis2, winid, -1, eventType, func2, userData2, eventSink2);
+		Module1.Connect(pthis, winid, -1, eventType, func, userData, eventSink);
 	}
 	
 	
@@ -672,11 +654,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void Connect(wxEvtHandler* pthis, int eventType, EventCallback func, wxObject* userData, wxEvtHandler* eventSink)
 	{
-		wxEvtHandler* pthis2 = pthis;
-		EventCallback func2 = func;
-		wxObject* userData2 = userData;
-		wxEvtHandler* eventSink2 = eventSink;
-		Module1.Connect(pthis2, -1, -1, eventType, func2, userData2, eventSink2);
+		Module1.Connect(pthis, -1, -1, eventType, func, userData, eventSink);
 	}
 	
 	
@@ -818,12 +796,10 @@ internal partial class Module1
 	internal unsafe static wxString* AssignWideString(wxString* pthis, char* psz)
 	{
 		uint count;
-		bool flag = psz != null;
-		if (flag)
+		if (psz != null)
 		{
 			char* ptr = psz;
-			bool flag2 = *ptr != '\0';
-			if (flag2)
+			if (*ptr != '\0')
 			{
 				do
 				{
@@ -1101,8 +1077,7 @@ internal partial class Module1
 	internal unsafe static bool IteratorsDiffer(std.CheckedIterator* pthis, std.CheckedIterator* _Right)
 	{
 		uint num = (uint)*(int*)pthis;
-		bool flag = num == 0u || num != (uint)*(int*)_Right;
-		if (flag)
+		if (num == 0u || num != (uint)*(int*)_Right)
 		{
 			Module1._invalid_parameter_noinfo();
 		}
@@ -1139,16 +1114,14 @@ internal partial class Module1
 		*(int*)((byte*)pthis + 12) = 0;
 		*(int*)((byte*)pthis + 16) = 0;
 		*(int*)((byte*)pthis + 20) = 0;
-		bool flag = _Capacity == 0u;
 		bool result;
-		if (flag)
+		if (_Capacity == 0u)
 		{
 			result = false;
 		}
 		else
 		{
-			bool flag2 = 4294967295u < _Capacity;
-			if (flag2)
+			if (4294967295u < _Capacity)
 			{
 				Module1.ThrowBytesTooLong();
 			}
@@ -1169,8 +1142,7 @@ internal partial class Module1
 	{
 		uint num = _Count;
 		byte* ptr = _Ptr;
-		bool flag = 0u < _Count;
-		if (flag)
+		if (0u < _Count)
 		{
 			do
 			{
@@ -1193,16 +1165,14 @@ internal partial class Module1
 		*(int*)((byte*)pthis + 12) = 0;
 		*(int*)((byte*)pthis + 16) = 0;
 		*(int*)((byte*)pthis + 20) = 0;
-		bool flag = _Capacity == 0u;
 		bool result;
-		if (flag)
+		if (_Capacity == 0u)
 		{
 			result = false;
 		}
 		else
 		{
-			bool flag2 = 39768215u < _Capacity;
-			if (flag2)
+			if (39768215u < _Capacity)
 			{
 				Module1.ThrowTagsTooLong();
 			}
@@ -1223,13 +1193,11 @@ internal partial class Module1
 	internal unsafe static void DestroyTags(TagVector* pthis)
 	{
 		uint num = (uint)*(int*)((byte*)pthis + 12);
-		bool flag = num != 0u;
-		if (flag)
+		if (num != 0u)
 		{
 			XML_Tag* ptr = (XML_Tag*)*(int*)((byte*)pthis + 16);
 			XML_Tag* ptr2 = (XML_Tag*)num;
-			bool flag2 = ptr2 != ptr;
-			if (flag2)
+			if (ptr2 != ptr)
 			{
 				do
 				{
@@ -1254,16 +1222,14 @@ internal partial class Module1
 		*(int*)((byte*)pthis + 12) = 0;
 		*(int*)((byte*)pthis + 16) = 0;
 		*(int*)((byte*)pthis + 20) = 0;
-		bool flag = _Capacity == 0u;
 		bool result;
-		if (flag)
+		if (_Capacity == 0u)
 		{
 			result = false;
 		}
 		else
 		{
-			bool flag2 = 76695844u < _Capacity;
-			if (flag2)
+			if (76695844u < _Capacity)
 			{
 				Module1.ThrowAttributesTooLong();
 			}
@@ -1289,8 +1255,7 @@ internal partial class Module1
 	internal unsafe static void DestroyTagRange(TagVector* pthis, XML_Tag* _First, XML_Tag* _Last)
 	{
 		XML_Tag* ptr = _First;
-		bool flag = _First != _Last;
-		if (flag)
+		if (_First != _Last)
 		{
 			do
 			{
@@ -1453,8 +1418,7 @@ internal partial class Module1
 	{
 		uint num = (uint)((int)_Last - (int)_First);
 		byte* result = (int)num + _Ptr;
-		bool flag = num > 0u;
-		if (flag)
+		if (num > 0u)
 		{
 			Module1.memmove_s(_Ptr, num, _First, num);
 		}
@@ -1467,10 +1431,9 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static byte* CopyBytesBackward(byte* _First, byte* _Last, byte* _Dest)
 	{
-		int num = (int)((int)_Last - (int)_First);
+		int num = (int)_Last - (int)_First;
 		byte* ptr = _Dest - num;
-		bool flag = num > 0;
-		if (flag)
+		if (num > 0)
 		{
 			Module1.memmove_s(ptr, (uint)num, _First, (uint)num);
 		}
@@ -1484,8 +1447,7 @@ internal partial class Module1
 	internal unsafe static void FillAttributes(XML_Attrib* _First, XML_Attrib* _Last, XML_Attrib* _Val)
 	{
 		XML_Attrib* ptr = _First;
-		bool flag = _First != _Last;
-		if (flag)
+		if (_First != _Last)
 		{
 			XML_Attrib* ptr2 = (XML_Attrib*)((byte*)_Val + 28);
 			do
@@ -1509,8 +1471,7 @@ internal partial class Module1
 	{
 		XML_Attrib* ptr = (XML_Attrib*)((byte*)_Dest - ((byte*)_Last - (byte*)_First) / 56 * 56);
 		XML_Attrib* ptr2 = _Last;
-		bool flag = _First != _Last;
-		if (flag)
+		if (_First != _Last)
 		{
 			// This is the byte distance from each source attribute to its destination, added to
 			// both 28-byte halves.
@@ -1559,15 +1520,13 @@ internal partial class Module1
 	internal unsafe static std.ByteVector* AssignBytes(std.ByteVector* pthis, std.ByteVector* _Right)
 	{
 		// Self-assignment does nothing.
-		bool flag = pthis != _Right;
-		if (flag)
+		if (pthis != _Right)
 		{
 			uint num = (uint)*(int*)((byte*)_Right + 16);
 			uint num2 = (uint)*(int*)((byte*)_Right + 12);
 			uint num3 = num - num2;
-			bool flag2 = num3 == 0u;
 			// An empty source goes to ClearBytes instead of copying zero bytes.
-			if (flag2)
+			if (num3 == 0u)
 			{
 				Module1.ClearBytes(pthis);
 			}
@@ -1575,8 +1534,7 @@ internal partial class Module1
 			{
 				uint value = (uint)*(int*)((byte*)pthis + 16);
 				uint num4 = (uint)*(int*)((byte*)pthis + 12);
-				bool flag3 = num3 <= value - num4;
-				if (flag3)
+				if (num3 <= value - num4)
 				{
 					Module1.CopyBytes((byte*)num2, (byte*)num, (byte*)num4);
 					*(int*)((byte*)pthis + 16) = *(int*)((byte*)pthis + 12) - *(int*)((byte*)_Right + 12) + *(int*)((byte*)_Right + 16);
@@ -1584,14 +1542,12 @@ internal partial class Module1
 				else
 				{
 					int num6 = 0;
-					bool flag4 = num4 != 0u;
-					if (flag4)
+					if (num4 != 0u)
 					{
 						// Capacity is end minus begin, and it counts as 0 when no buffer is held.
 						num6 = *(int*)((byte*)pthis + 20) - (int)num4;
 					}
-					bool flag5 = num3 <= (uint)num6;
-					if (flag5)
+					if (num3 <= (uint)num6)
 					{
 						byte* source = (byte*)*(int*)((byte*)_Right + 12);
 						byte* value2 = source + (value - num4);
@@ -1600,16 +1556,14 @@ internal partial class Module1
 					}
 					else
 					{
-						bool flag6 = num4 != 0u;
-						if (flag6)
+						if (num4 != 0u)
 						{
 							Module1.delete((void*)num4);
 						}
 						// The old buffer is already deleted here, so AllocateBytes must succeed
 						// before anything is copied.
 						uint num7 = (uint)(*(int*)((byte*)_Right + 16) - *(int*)((byte*)_Right + 12));
-						bool flag7 = Module1.AllocateBytes(pthis, num7);
-						if (flag7)
+						if (Module1.AllocateBytes(pthis, num7))
 						{
 							*(int*)((byte*)pthis + 16) = (int)Module1.CopyBytesTo(pthis, (byte*)*(int*)((byte*)_Right + 12), (byte*)*(int*)((byte*)_Right + 16), (byte*)*(int*)((byte*)pthis + 12));
 						}
@@ -1625,8 +1579,7 @@ internal partial class Module1
 	{
 		int num = (int)_Last - (int)_First;
 		byte* num2 = num + _Dest;
-		bool flag = num > 0;
-		if (flag)
+		if (num > 0)
 		{
 			Module1.memmove_s(_Dest, (uint)num, _First, (uint)num);
 		}
@@ -1638,8 +1591,7 @@ internal partial class Module1
 	{
 		uint num = (uint)((int)_Last - (int)_First);
 		byte* num2 = (int)num + _Ptr;
-		bool flag = num > 0u;
-		if (flag)
+		if (num > 0u)
 		{
 			Module1.memmove_s(_Ptr, num, _First, num);
 		}
@@ -1659,7 +1611,7 @@ internal partial class Module1
 	
 	internal unsafe static Device* InitDevice(Device* pthis, sbyte* i_path)
 	{
-		Module1.ConstructStorage((Storage*)pthis, (sbyte*)i_path);
+		Module1.ConstructStorage((Storage*)pthis, i_path);
 		return pthis;
 	}
 	
@@ -1672,8 +1624,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static bool OpenDevice(Transfer* pthis, Device* device)
 	{
-		bool flag = *(sbyte*)pthis != 0;
-		if (flag)
+		if (*(sbyte*)pthis != 0)
 		{
 			Module1.CloseHandle((void*)*(int*)((byte*)pthis + 8));
 			Module1.CloseHandle((void*)*(int*)((byte*)pthis + 4));
@@ -1686,8 +1637,7 @@ internal partial class Module1
 		uint lastError = Module1.GetLastError();
 		*(int*)((byte*)pthis + 80) = (int)lastError;
 		bool result;
-		bool flag2 = lastError != 0u;
-		if (flag2)
+		if (lastError != 0u)
 		{
 			result = false;
 		}
@@ -1714,8 +1664,7 @@ internal partial class Module1
 	{
 		Device** ptr = _Ptr;
 		uint num = _Count;
-		bool flag = 0u < _Count;
-		if (flag)
+		if (0u < _Count)
 		{
 			do
 			{
@@ -1741,11 +1690,10 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static Device** CopyDevicePointers(std.DeviceVector* pthis, Device** _First, Device** _Last, Device** _Ptr)
 	{
-		int num = (int)((int)_Last - (int)_First >> 2);
+		int num = (int)_Last - (int)_First >> 2;
 		int num2 = num * 4;
 		Device** num3 = (Device**)((byte*)_Ptr + num2);
-		bool flag = num > 0;
-		if (flag)
+		if (num > 0)
 		{
 			Module1.memmove_s(_Ptr, (uint)num2, _First, (uint)num2);
 		}
