@@ -74,8 +74,8 @@ internal partial class Module1
                 // Afterwards both slots are set to all-ones and the flag byte is cleared. A second
                 // call then does nothing, so no handle is closed twice.
                 Module1.CloseHandle((void*)*(global::System.UInt32*)hDevice);
-                *(global::System.UInt32*)hDevice = 4294967295U;
-                *(global::System.UInt32*)hDeviceHandle = 4294967295U;
+                *(global::System.UInt32*)hDevice = uint.MaxValue;
+                *(global::System.UInt32*)hDeviceHandle = uint.MaxValue;
                 *(global::System.Byte*)device = (byte)0;
             }
         }

@@ -1121,7 +1121,7 @@ internal partial class Module1
 		}
 		else
 		{
-			if (4294967295u < _Capacity)
+			if (uint.MaxValue < _Capacity)
 			{
 				Module1.ThrowBytesTooLong();
 			}
