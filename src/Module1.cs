@@ -1243,7 +1243,7 @@ internal partial class Module1
 	}
 	
 	
-	internal unsafe static void FreeBytes(ChunkHandle* pthis, byte* _Ptr, uint __unnamed001)
+	internal unsafe static void FreeBytes(ChunkHandle* pthis, byte* _Ptr, uint count)
 	{
 		Module1.delete(_Ptr);
 	}
@@ -1267,13 +1267,13 @@ internal partial class Module1
 	}
 	
 	
-	internal unsafe static void FreeTags(ElementRef* pthis, XML_Tag* _Ptr, uint __unnamed001)
+	internal unsafe static void FreeTags(ElementRef* pthis, XML_Tag* _Ptr, uint count)
 	{
 		Module1.delete(_Ptr);
 	}
 	
 	
-	internal unsafe static void FreeAttributes(ValueBox* pthis, XML_Attrib* _Ptr, uint __unnamed001)
+	internal unsafe static void FreeAttributes(ValueBox* pthis, XML_Attrib* _Ptr, uint count)
 	{
 		Module1.delete(_Ptr);
 	}
@@ -1467,7 +1467,7 @@ internal partial class Module1
 	/// the start of the destination range. For example, three 56-byte attributes ending at D give D
 	/// - 168.
 	/// </summary>
-	internal unsafe static XML_Attrib* CopyAttributesBackward(XML_Attrib* _First, XML_Attrib* _Last, XML_Attrib* _Dest, std.random_access_iterator_tag __unnamed003, std._Nonscalar_ptr_iterator_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
+	internal unsafe static XML_Attrib* CopyAttributesBackward(XML_Attrib* _First, XML_Attrib* _Last, XML_Attrib* _Dest, std.random_access_iterator_tag iteratorCategory, std._Nonscalar_ptr_iterator_tag pointerCategory, std._Range_checked_iterator_tag rangeCheck)
 	{
 		XML_Attrib* ptr = (XML_Attrib*)((byte*)_Dest - ((byte*)_Last - (byte*)_First) / 56 * 56);
 		XML_Attrib* ptr2 = _Last;
@@ -1475,13 +1475,13 @@ internal partial class Module1
 		{
 			// This is the byte distance from each source attribute to its destination, added to
 			// both 28-byte halves.
-			long ptr3 = (byte*)_Dest - (byte*)_Last;
+			long offset = (byte*)_Dest - (byte*)_Last;
 			do
 			{
 				ptr2 = (XML_Attrib*)((byte*)ptr2 - 56);
-				Module1.AssignStorage((Storage*)((byte*)ptr2 + ptr3), (Storage*)ptr2);
+				Module1.AssignStorage((Storage*)((byte*)ptr2 + offset), (Storage*)ptr2);
 				XML_Attrib* ptr4 = (XML_Attrib*)((byte*)ptr2 + 28);
-				Module1.AssignStorage((Storage*)((byte*)ptr4 + ptr3), (Storage*)ptr4);
+				Module1.AssignStorage((Storage*)((byte*)ptr4 + offset), (Storage*)ptr4);
 			}
 			while (ptr2 != _First);
 		}
@@ -1522,48 +1522,48 @@ internal partial class Module1
 		// Self-assignment does nothing.
 		if (pthis != _Right)
 		{
-			uint num = (uint)*(int*)((byte*)_Right + 16);
-			uint num2 = (uint)*(int*)((byte*)_Right + 12);
-			uint num3 = num - num2;
+			uint rightLast = (uint)*(int*)((byte*)_Right + 16);
+			uint rightFirst = (uint)*(int*)((byte*)_Right + 12);
+			uint size = rightLast - rightFirst;
 			// An empty source goes to ClearBytes instead of copying zero bytes.
-			if (num3 == 0u)
+			if (size == 0u)
 			{
 				Module1.ClearBytes(pthis);
 			}
 			else
 			{
-				uint value = (uint)*(int*)((byte*)pthis + 16);
-				uint num4 = (uint)*(int*)((byte*)pthis + 12);
-				if (num3 <= value - num4)
+				uint last = (uint)*(int*)((byte*)pthis + 16);
+				uint first = (uint)*(int*)((byte*)pthis + 12);
+				if (size <= last - first)
 				{
-					Module1.CopyBytes((byte*)num2, (byte*)num, (byte*)num4);
+					Module1.CopyBytes((byte*)rightFirst, (byte*)rightLast, (byte*)first);
 					*(int*)((byte*)pthis + 16) = *(int*)((byte*)pthis + 12) - *(int*)((byte*)_Right + 12) + *(int*)((byte*)_Right + 16);
 				}
 				else
 				{
-					int num6 = 0;
-					if (num4 != 0u)
+					int capacity = 0;
+					if (first != 0u)
 					{
 						// Capacity is end minus begin, and it counts as 0 when no buffer is held.
-						num6 = *(int*)((byte*)pthis + 20) - (int)num4;
+						capacity = *(int*)((byte*)pthis + 20) - (int)first;
 					}
-					if (num3 <= (uint)num6)
+					if (size <= (uint)capacity)
 					{
 						byte* source = (byte*)*(int*)((byte*)_Right + 12);
-						byte* value2 = source + (value - num4);
-						Module1.CopyBytes(source, value2, (byte*)num4);
-						*(int*)((byte*)pthis + 16) = (int)Module1.CopyBytesTo(pthis, value2, (byte*)*(int*)((byte*)_Right + 16), (byte*)*(int*)((byte*)pthis + 16));
+						byte* middle = source + (last - first);
+						Module1.CopyBytes(source, middle, (byte*)first);
+						*(int*)((byte*)pthis + 16) = (int)Module1.CopyBytesTo(pthis, middle, (byte*)*(int*)((byte*)_Right + 16), (byte*)*(int*)((byte*)pthis + 16));
 					}
 					else
 					{
-						if (num4 != 0u)
+						if (first != 0u)
 						{
-							Module1.delete((void*)num4);
+							Module1.delete((void*)first);
 						}
 						// The old buffer is already deleted here, so AllocateBytes must succeed
 						// before anything is copied.
-						uint num7 = (uint)(*(int*)((byte*)_Right + 16) - *(int*)((byte*)_Right + 12));
-						if (Module1.AllocateBytes(pthis, num7))
+						uint newSize = (uint)(*(int*)((byte*)_Right + 16) - *(int*)((byte*)_Right + 12));
+						if (Module1.AllocateBytes(pthis, newSize))
 						{
 							*(int*)((byte*)pthis + 16) = (int)Module1.CopyBytesTo(pthis, (byte*)*(int*)((byte*)_Right + 12), (byte*)*(int*)((byte*)_Right + 16), (byte*)*(int*)((byte*)pthis + 12));
 						}
@@ -1578,24 +1578,24 @@ internal partial class Module1
 	internal unsafe static byte* CopyBytes(byte* _First, byte* _Last, byte* _Dest)
 	{
 		int num = (int)_Last - (int)_First;
-		byte* num2 = num + _Dest;
+		byte* end = num + _Dest;
 		if (num > 0)
 		{
 			Module1.memmove_s(_Dest, (uint)num, _First, (uint)num);
 		}
-		return num2;
+		return end;
 	}
 	
 	
 	internal unsafe static byte* CopyBytesTo(std.ByteVector* pthis, byte* _First, byte* _Last, byte* _Ptr)
 	{
 		uint num = (uint)((int)_Last - (int)_First);
-		byte* num2 = (int)num + _Ptr;
+		byte* end = (int)num + _Ptr;
 		if (num > 0u)
 		{
 			Module1.memmove_s(_Ptr, num, _First, num);
 		}
-		return num2;
+		return end;
 	}
 	
 	
@@ -1678,7 +1678,7 @@ internal partial class Module1
 	}
 	
 	
-	internal unsafe static void FreeDevicePointers(OwnerSlot* pthis, Device** _Ptr, uint __unnamed001)
+	internal unsafe static void FreeDevicePointers(OwnerSlot* pthis, Device** _Ptr, uint count)
 	{
 		Module1.delete(_Ptr);
 	}
@@ -1692,11 +1692,11 @@ internal partial class Module1
 	{
 		int num = (int)_Last - (int)_First >> 2;
 		int num2 = num * 4;
-		Device** num3 = (Device**)((byte*)_Ptr + num2);
+		Device** end = (Device**)((byte*)_Ptr + num2);
 		if (num > 0)
 		{
 			Module1.memmove_s(_Ptr, (uint)num2, _First, (uint)num2);
 		}
-		return num3;
+		return end;
 	}
 }
