@@ -41,12 +41,12 @@ internal partial class Module1
         {
             if (*(global::System.UInt32*)device != 0U)
             {
-                global::System.UInt32 __temp_arg = *(global::System.UInt32*)device;
+                global::System.UInt32 deviceAddress = *(global::System.UInt32*)device;
                 
                 // The storage inside the object is destroyed before its memory is deleted, because
                 // afterwards the storage would sit in freed memory.
-                Module1.DestroyStorage((global::std.Storage*)__temp_arg);
-                Module1.delete((void*)__temp_arg);
+                Module1.DestroyStorage((global::std.Storage*)deviceAddress);
+                Module1.delete((void*)deviceAddress);
             }
         }
 
